@@ -1,0 +1,126 @@
+using UnityEngine;
+
+public class InfoTip : MonoBehaviour {
+
+    [SerializeField]
+    private UILabel lbnick;
+    [SerializeField]
+    private UILabel lbcharm;
+    [SerializeField]
+    private UILabel lbcoin;
+    [SerializeField]
+    private UILabel lbsign;
+    [SerializeField]
+    private UITexture txhead;
+    [SerializeField]
+    private UISprite spvipnum;
+    [SerializeField]
+    private UISprite spmenlv;
+    [SerializeField]
+    private UITexture[] txgiftrec;
+    [SerializeField]
+    private UILabel[] lbgiftrec;
+
+    public void Showinfo(MyFriendStore val,System.Collections.Generic.List<giftrec> giftval)
+    {
+        if (val != null)
+        {
+            this.gameObject.SetActive(true);
+            lbnick.text = val.nick;
+            lbcharm.text = val.charm.ToString();
+            lbcoin.text = val.coin.ToString();
+            lbsign.text = val.sign;
+            txhead.mainTexture = ResHelper.Self.GetHeadImg(val.head);
+            if (val.newhead != string.Empty && val.newhead != "null")
+            {
+                GameWWW.GetHeadImg(val.newhead, int.Parse(val.uid), new GetImgCallBack(cb_loadHead));
+            }
+
+            if (val.level != "0")
+            {
+                this.spvipnum.gameObject.SetActive(true);
+                spvipnum.spriteName = "num" + val.level;
+            }
+            else
+            {
+                this.spvipnum.gameObject.SetActive(false);
+            }
+
+            int cc = GameSDK.GetVipLevelByCoin6(val.MemLv);
+            spmenlv.spriteName = "lv"+(cc+1).ToString();
+
+            SrcItemConfig xx = GameConfig.SrcItemList;
+            for (int i = 0; i < giftval.Count; i++)
+            {
+                if (i > 5)
+                {
+                    break;
+                }
+                txgiftrec[i].gameObject.SetActive(true);
+                ItemSrc item = xx.GetSrcItemById(int.Parse(giftval[i].id));
+                txgiftrec[i].mainTexture = item.GetItemIco();
+                lbgiftrec[i].text = "X"+giftval[i].num;
+            }
+
+        }
+
+    }
+
+    public void ShowLBSinfo(MyLBSFrind val, System.Collections.Generic.List<giftrec> giftval)
+    {
+        if (val != null)
+        {
+            this.gameObject.SetActive(true);
+            lbnick.text = val.nick;
+            lbcharm.text = val.charm.ToString();
+            lbcoin.text = val.coin.ToString();
+            lbsign.text = val.sign;
+            txhead.mainTexture = ResHelper.Self.GetHeadImg(val.head);
+            if (val.newhead != string.Empty && val.newhead != "null")
+            {
+                GameWWW.GetHeadImg(val.newhead, int.Parse(val.uid), new GetImgCallBack(cb_loadHead));
+            }
+
+            if (val.viplv != "0")
+            {
+                this.spvipnum.gameObject.SetActive(true);
+                spvipnum.spriteName = "icotxt" + val.viplv;
+            }
+            else
+            {
+                this.spvipnum.gameObject.SetActive(false);
+            }
+
+            int cc = GameSDK.GetVipLevelByCoin6(val.MemLv);
+            spmenlv.spriteName = "lv" + (cc + 1).ToString();
+
+            SrcItemConfig xx = GameConfig.SrcItemList;
+            for (int i = 0; i < giftval.Count; i++)
+            {
+                if (i > 5)
+                {
+                    break;
+                }
+                txgiftrec[i].gameObject.SetActive(true);
+                ItemSrc item = xx.GetSrcItemById(int.Parse(giftval[i].id));
+                txgiftrec[i].mainTexture = item.GetItemIco();
+                lbgiftrec[i].text = "X" + giftval[i].num;
+            }
+
+        }
+
+    }
+
+    void cb_loadHead(int ret, Texture2D Tex, object uid)
+    {
+        if (ret == 0)
+        {
+            this.txhead.mainTexture = Tex;
+        }
+    }
+
+    public void close()
+    {
+        this.gameObject.SetActive(false);
+    }
+}
