@@ -1,0 +1,4 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public delegate void Event_BeginDayTask(int oper);

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class GiftListItem : MonoBehaviour
+{
+    public void Show(GiftList g) { }
+}

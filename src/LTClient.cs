@@ -1,0 +1,6 @@
+namespace LTClient
+{
+    static class MjFace
+    {
+    }
+}

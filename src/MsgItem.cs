@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class MsgItem : MonoBehaviour
+{
+    public void Show(object msg) { }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ShopItem
+{
+    public int CoinType;
+    public long CoinVal;
+    public int ShopType;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class UIFrmPayOne : UIFrmBase
+{
+    public void Show(Player p, int type, RoomType room) { }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class giftrec
+{
+    public string id;
+    public string num;
+}
