@@ -1,8 +1,18 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.IO;
+using LitJson;
 
+/// <summary>
+/// 游戏配置: the addresses and the account come from settings.json beside the program.
+/// </summary>
 public class GameConfig
 {
+    public static string ServerHost = "127.0.0.1";
+    public static int ServerPort = 7000;
+    public static string WebUrl = "http://127.0.0.1:8080/";
+    public static string Account;
+    public static string Password;
     public static int GameId;
     public static string GameName;
     public static string ImgDataPath;
@@ -10,4 +20,23 @@ public class GameConfig
     public static SrcItemConfig SrcItemList;
     public static string URL_Daytask;
     public static string URL_GameAdPic;
+
+    static GameConfig()
+    {
+        string path = Path.Combine(System.AppContext.BaseDirectory, "settings.json");
+        if (File.Exists(path))
+        {
+            JsonData s = JsonMapper.ToObject(File.ReadAllText(path));
+            ServerHost = (string)s["ServerHost"];
+            ServerPort = (int)s["ServerPort"];
+            WebUrl = (string)s["WebUrl"];
+            Account = (string)s["Account"];
+            Password = (string)s["Password"];
+            GameId = (int)s["GameId"];
+            GameName = (string)s["GameName"];
+        }
+        ImgDataPath = Application.persistentDataPath + "/img/";
+        URL_Daytask = WebUrl + "daytask.php";
+        URL_GameAdPic = WebUrl + "adpic/";
+    }
 }

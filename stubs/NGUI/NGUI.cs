@@ -1,5 +1,6 @@
 // Stand-in for the NGUI widget library: only the members the game's scripts call.
-// Widgets keep their values in plain fields; DumpInfo describes what a visible widget shows.
+// Widgets keep their values in serialized fields (kept by Instantiate); DumpInfo describes what a
+// visible widget shows.
 
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,9 +11,13 @@ public class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
+    [SerializeField]
     protected Color mColor = Color.white;
+    [SerializeField]
     protected int mDepth = 0;
+    [SerializeField]
     protected int mWidth = 100;
+    [SerializeField]
     protected int mHeight = 100;
 
     public Color color
@@ -61,8 +66,11 @@ public class UILabel : UIWidget
     // Fixed font: a character is fontSize pixels wide, an ASCII one half of that.
     const int fontSize = 20;
 
+    [SerializeField]
     string mText = "";
+    [SerializeField]
     Color mGradientTop = Color.white;
+    [SerializeField]
     Color mGradientBottom = new Color(0.7f, 0.7f, 0.7f);
 
     public string text
@@ -155,6 +163,7 @@ public class UIBasicSprite : UIWidget
 
 public class UISprite : UIBasicSprite
 {
+    [SerializeField]
     string mSpriteName;
 
     public string spriteName
@@ -172,7 +181,9 @@ public class UISprite : UIBasicSprite
 
 public class UITexture : UIBasicSprite
 {
+    [SerializeField]
     Texture mTexture;
+    [SerializeField]
     Rect mRect = new Rect(0f, 0f, 1f, 1f);
 
     public Texture mainTexture
@@ -197,6 +208,7 @@ public class UITexture : UIBasicSprite
 
 public class UIPanel : UIRect
 {
+    [SerializeField]
     Vector2 mClipOffset = Vector2.zero;
 
     public Vector2 clipOffset
@@ -208,6 +220,7 @@ public class UIPanel : UIRect
 
 public class UIToggle : MonoBehaviour
 {
+    [SerializeField]
     bool mValue;
 
     public bool value
@@ -219,6 +232,7 @@ public class UIToggle : MonoBehaviour
 
 public class UIProgressBar : MonoBehaviour
 {
+    [SerializeField]
     float mValue = 1f;
 
     public float value
