@@ -20,6 +20,7 @@ public class GameConfig
     public static SrcItemConfig SrcItemList;
     public static string URL_Daytask;
     public static string URL_GameAdPic;
+    public static string TableAdName = "false";
 
     static GameConfig()
     {
@@ -34,9 +35,10 @@ public class GameConfig
             Password = (string)s["Password"];
             GameId = (int)s["GameId"];
             GameName = (string)s["GameName"];
+            TableAdName = (string)s["TableAdName"];
         }
         ImgDataPath = Application.persistentDataPath + "/img/";
         URL_Daytask = WebUrl + "daytask.php";
-        URL_GameAdPic = WebUrl + "adpic/";
+        URL_GameAdPic = WebUrl + "adpic/{0}/{1}";
     }
 }

@@ -1,7 +1,8 @@
-using UnityEngine;
-using System.Collections.Generic;
-
+/// <summary>
+/// 大厅配置
+/// </summary>
 public class HallConfig
 {
-    public static string packageName;
+    // the Android class that takes the screenshot and share calls
+    public static string packageName = "com.mahjong.client.MainActivity";
 }

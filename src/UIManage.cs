@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -28,7 +27,25 @@ public class UIManage : MonoBehaviour
         return (T)frm;
     }
 
-    public void LeaveGame() { }
-    public void ShowAllSuccesTips(string msg, int time) { }
-    public void ShowChongzhi() { }
+    /// <summary>
+    /// 离开游戏回到大厅(大厅不在这里): 桌子和游戏窗体隐藏
+    /// </summary>
+    public void LeaveGame()
+    {
+        GameRun.Self.Hide();
+        GetFrm<uiGameMain>().Hide();
+    }
+
+    public void ShowAllSuccesTips(string msg, int time)
+    {
+        GetFrm<UIFrmTips>().Show(msg, time);
+    }
+
+    /// <summary>
+    /// 充值提示
+    /// </summary>
+    public void ShowChongzhi()
+    {
+        GetFrm<UIFrmPayOne>().Show(Desk.Players[0], 3, Room.RoomList[0]);
+    }
 }

@@ -1,8 +1,17 @@
 using UnityEngine;
-using System.Collections.Generic;
 
+/// <summary>
+/// 加倍窗口
+/// </summary>
 public class uiJiabeiFrm : MonoBehaviour
 {
-    public void Hide() { }
-    public void Show() { }
+    public void Show()
+    {
+        this.gameObject.SetActive(true);
+    }
+
+    public void Hide()
+    {
+        this.gameObject.SetActive(false);
+    }
 }
