@@ -100,6 +100,7 @@ public class uiDaojishi : MonoBehaviour
                     txtNum.text = (left + 1).ToString();
 					txtNum.alpha = 1;
                     objTxt.SetActive(true);
+                    objTxt.transform.localScale = Vector3.one;
                     TweenScale.Begin(objTxt, 0.5f, new Vector3(2.0f, 2.0f, 2.0f));
                     TweenAlpha.Begin(objTxt, 0.5f, 0.0f);
                     SoundHelper.Self.PlaySound("second");
