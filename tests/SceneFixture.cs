@@ -2,15 +2,22 @@
 // with given times (no real waiting).
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scene
 {
-    /// <summary>A fresh scene: empties the engine, points persistentDataPath at a new temp folder,
-    /// then GameStart.Load(). Returns the root "Scene".</summary>
+    /// <summary>A fresh scene: empties the engine, forgets the game's Self singletons and static
+    /// event handlers (a process keeps them from the last test), points persistentDataPath at a new
+    /// temp folder, then GameStart.Load(). Returns the root "Scene".</summary>
     public static GameObject Load()
     {
         Engine.Reset();
+        foreach (Type t in typeof(GameStart).Assembly.GetTypes())
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly && !t.IsGenericTypeDefinition
+                    && (typeof(Component).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                    f.SetValue(null, null);
         string dir = Path.Combine(Path.GetTempPath(), "mahjong-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Application.persistentDataPath = dir;
