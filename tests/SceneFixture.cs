@@ -16,7 +16,7 @@ public static class Scene
         foreach (Type t in typeof(GameStart).Assembly.GetTypes())
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 if (!f.IsLiteral && !f.IsInitOnly && !t.IsGenericTypeDefinition
-                    && (typeof(Component).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                    && (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType)))
                     f.SetValue(null, null);
         string dir = Path.Combine(Path.GetTempPath(), "mahjong-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
