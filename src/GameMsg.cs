@@ -40,6 +40,9 @@ public class GameMsg:MonoBehaviour {
 			case 12: //财富
 				DealMsg_4_12(msg);
 				break;
+			case 15: //定缺
+				GameRun.Self.G_Dingque(Desk.GetPlayerIndexBySiteId(msg.ReadByte()),msg.ReadByte());
+				break;
 				
 			case 20: //背牌
 				DealMsg_4_20(msg);
@@ -63,6 +66,9 @@ public class GameMsg:MonoBehaviour {
 				
 			case 50: //剪息牌
 				DealMsg_4_50(msg);
+				break;
+			case 51: //荒庄
+				GameRun.Self.G_Huangzhuang();
 				break;
 				
 			case 60: //断线重连
@@ -317,7 +323,7 @@ public class GameMsg:MonoBehaviour {
 	private void DealMsg_4_49(MessageDate msg)
 	{
 		byte otherhunum = msg.ReadByte();
-		List<byte>[] otherHuMusters = new List<byte>[otherhunum];
+		List<byte>[] otherHuMusters = new List<byte>[4];
 		for(byte i=0;i<otherhunum;i++)
 		{
 			byte siteid = Desk.GetPlayerIndexBySiteId(msg.ReadByte());
@@ -347,7 +353,7 @@ public class GameMsg:MonoBehaviour {
 		}
 		//杠牌
 		byte gangcardcount = msg.ReadByte();
-		List<byte>[] gangcardheap = new List<byte>[gangcardcount];
+		List<byte>[] gangcardheap = new List<byte>[4];
 		for(byte i=0;i<gangcardcount;i++)
 		{
 			byte tempseatid = msg.ReadByte();
