@@ -307,6 +307,21 @@ public class CpgPai : PaiArr {
     /// </summary>
     public void SetLeftPai(List<byte>[] PlayeragangPai)
     {
-
+        // 亮暗杠：每家的第k个暗杠取服务器给的第k个值，四张都翻正面
+        for (int playerIndex = 0; playerIndex < 4; playerIndex++)
+        {
+            int k = 0;
+            for (int i = 0; i < currOper[playerIndex].Count && k < PlayeragangPai[playerIndex].Count; i++)
+            {
+                if (currOper[playerIndex][i].Oper != PaiOper.OPER_AGANG)
+                    continue;
+                byte val = PlayeragangPai[playerIndex][k++];
+                for (int j = 0; j < cnOperPai; j++)
+                {
+                    AllPai[playerIndex][i * cnOperPai + j].PaiVal = val;
+                    AllPai[playerIndex][i * cnOperPai + j].TurnRound = false;
+                }
+            }
+        }
     }
 }

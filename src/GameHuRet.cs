@@ -113,7 +113,7 @@ public class GameHuRet
         }
         else if ((hutype1 & HFO_JYS) > 0)
         {
-            jang = false;
+            jang = true;
         }
         if ((hutype1 & LONG3) > 0)//龙
         {
@@ -202,7 +202,7 @@ public class GameHuRet
                 this.jiafanshu.Add(2);
             }
         }
-        else if (quandaiyao)//全带幺
+        else if (quandaiyao && !qihu)//全带幺，幺九七对在七对里
         {
             if (!qihu)//七对里面有就不加了
             {
