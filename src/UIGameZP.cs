@@ -1,14 +1,21 @@
 using UnityEngine;
-using System.Collections.Generic;
 
+/// <summary>
+/// 转盘下注数据: the wheel's bet state, kept by the round and read by the betting panel
+/// </summary>
 public class UIGameZP : MonoBehaviour
 {
-    public int curCostMoney;
-    public int top;
-    public int[] XiazhuCounts;
-    public int[] XiazhuCountsOld;
-    public int XiazhuEdu;
-    public int XiazhuEduOld;
+    // 七个下注位的注数, 上一轮的注数
+    public int[] XiazhuCounts = new int[7];
+    public int[] XiazhuCountsOld = new int[7];
+    // 下注总注数
     public int XiaZhuZongCount;
     public int XiaZhuZongCountOld;
+    // 每注额度 (万)
+    public int XiazhuEdu = 1;
+    public int XiazhuEduOld = 1;
+    // 本轮下注金额 (万)
+    public int curCostMoney;
+    // 0: 金币少于10万
+    public int top;
 }

@@ -1,7 +1,14 @@
 using UnityEngine;
-using System.Collections.Generic;
 
+/// <summary>
+/// 转盘我的信息: the balance label
+/// </summary>
 public class UIZPMyInfo : MonoBehaviour
 {
-    public void SetMoney(long money) { }
+    [SerializeField] UILabel lbMoney;
+
+    public void SetMoney(long money)
+    {
+        lbMoney.text = money.ToString();
+    }
 }
