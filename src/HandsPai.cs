@@ -1046,8 +1046,7 @@ public class HandsPai : PaiArr
     {
         int count = 0;
         // Groups by tens: 25 checks values 20 to 29, and 40 is folded into group 3 alongside 30 to
-        // 39. The method returns true once three tiles of the group are found, and hidden tiles
-        // still count because their values stay set.
+        // 39. The method returns true once three visible tiles of the group are found.
         int hunshanmangval = val / 10;
         if (val == 40)
         {
@@ -1055,6 +1054,8 @@ public class HandsPai : PaiArr
         }
         foreach (var item in AllPai[0])
         {
+            if (!item.Visible)
+                continue;
             if (item.PaiVal == 40 && hunshanmangval == 3)
             {
                 count++;
