@@ -1,8 +1,9 @@
 /*
- * The table's rules for the own seat: four players, three suits (values grouped by tens, 40 counted
- * with the 30s), a declared missing suit, play on after a win. It keeps the own hand and the tiles
- * seen on the table, and after each draw, discard or meld answers what the own player may do
- * (CurrOper). A hand wins with four sets and a pair or with seven pairs, and no missing-suit tile.
+ * The table's rules for the own seat: four players, three suits (the tens of the value: 21-29,
+ * 31-39, 41-49; 40 counted with the 30s), a declared missing suit, play on after a win. It keeps
+ * the own hand and the tiles seen on the table, and after each draw, discard or meld answers what
+ * the own player may do (CurrOper). A hand wins with four sets and a pair or with seven pairs, and
+ * no missing-suit tile.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -284,7 +285,7 @@ public class MJHelper
 
     #region 胡牌算法
     /// <summary>
-    /// 花色分组：按十位，40 算在 3 组
+    /// 花色：按十位（2、3、4），40 算在 3（同 Majiang.Huase）
     /// </summary>
     static int Group(int val)
     {
@@ -292,7 +293,7 @@ public class MJHelper
     }
     bool IsQue(int val)
     {
-        return QueHuase != 0 && Group(val) + 1 == QueHuase;
+        return Group(val) == QueHuase;
     }
     /// <summary>
     /// 听的牌：再来哪张能胡
@@ -300,7 +301,7 @@ public class MJHelper
     List<byte> GetTing(int[] arr)
     {
         List<byte> ret = new List<byte>();
-        for (int i = 11; i < 40; i++)
+        for (int i = 21; i < cnPaiMax; i++)
         {
             if (i % 10 == 0 || arr[i] >= 4)
                 continue;

@@ -4,6 +4,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using LTClient;
 
 public class uiGameOper : MonoBehaviour
 {
@@ -56,7 +57,7 @@ public class uiGameOper : MonoBehaviour
             else if (showOper.Count < btnOper.Length)
             {
                 btnOper[showOper.Count].GetComponent<UISprite>().spriteName = "oper_" + oper.Oper.ToString().Substring(5).ToLower();
-                operPai[showOper.Count].spriteName = oper.Pai.ToString();
+                operPai[showOper.Count].spriteName = MjFace.Name(oper.Pai);
                 btnOper[showOper.Count].SetActive(true);
                 GameRun.Self.ActiveOperPai(oper);
                 showOper.Add(oper);
@@ -158,7 +159,7 @@ public class uiGameOper : MonoBehaviour
             tingPai[i].gameObject.SetActive(i < pais.Count);
             if (i < pais.Count)
             {
-                tingPai[i].spriteName = pais[i].ToString();
+                tingPai[i].spriteName = MjFace.Name(pais[i]);
                 tingNum[i].text = GameRun.Self.GetDeskNoShow(pais[i]).ToString();
             }
         }
