@@ -34,4 +34,5 @@ public class ConstString
     public string strwaitque;
     public string strWeiDaDao;
     public string strYiWanCheng;
+    public string strDelFriend = "确定删除好友{0}吗？"; // added for friends
 }

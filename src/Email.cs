@@ -99,6 +99,8 @@ public class Email : MonoBehaviour
         {
             tt.Show(null);
         }
+        this.curStartid = 0;
+        this.curEndid = 7;
         int curnum = 8;
         if (MyFriendStore.myMsgList.Count < 8)
         {
@@ -199,6 +201,8 @@ public class Email : MonoBehaviour
         {
             tt.Show(null);
         }
+        this.curgiftStartid = 0;
+        this.curgiftEndid = 7;
         int curnum = 8;
         if (GiftList.giftlist.Count < 8)
         {
@@ -303,6 +307,8 @@ public class Email : MonoBehaviour
         {
             tt.Show(null);
         }
+        this.curSendgiftStartid = 0;
+        this.curSendgiftEndid = 7;
         int num=8;
         if (OperWWW.Self.SendList_OnTime.Count<8)
         {

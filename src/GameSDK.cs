@@ -1,7 +1,17 @@
-using UnityEngine;
-using System.Collections.Generic;
-
+/// <summary>
+/// 会员等级 from coin6 (the member points): 0 below the first threshold
+/// </summary>
 public class GameSDK
 {
-    public static int GetVipLevelByCoin6(long coin6) { return default(int); }
+    static readonly long[] vipCoin6 = { 10, 50, 100, 500, 1000 };
+
+    public static int GetVipLevelByCoin6(long coin6)
+    {
+        int lv = 0;
+        while (lv < vipCoin6.Length && coin6 >= vipCoin6[lv])
+        {
+            lv++;
+        }
+        return lv;
+    }
 }

@@ -50,6 +50,7 @@ public class InfoTip : MonoBehaviour {
             spmenlv.spriteName = "lv"+(cc+1).ToString();
 
             SrcItemConfig xx = GameConfig.SrcItemList;
+            foreach (UITexture tt in txgiftrec) tt.gameObject.SetActive(false);
             for (int i = 0; i < giftval.Count; i++)
             {
                 if (i > 5)
@@ -95,6 +96,7 @@ public class InfoTip : MonoBehaviour {
             spmenlv.spriteName = "lv" + (cc + 1).ToString();
 
             SrcItemConfig xx = GameConfig.SrcItemList;
+            foreach (UITexture tt in txgiftrec) tt.gameObject.SetActive(false);
             for (int i = 0; i < giftval.Count; i++)
             {
                 if (i > 5)

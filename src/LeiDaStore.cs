@@ -1,9 +1,10 @@
-using UnityEngine;
-using System.Collections.Generic;
-
+/// <summary>
+/// 雷达信息: this level and the next (the same level at the top)
+/// </summary>
 public class LeiDaStore
 {
-    public LeiDaLevel level;
     public static LeiDaStore MyLeidaInfo;
+
+    public LeiDaLevel level;
     public LeiDaLevel uplevel;
 }

@@ -166,13 +166,13 @@ public class LeiDaUp : MonoBehaviour {
     public void sm_click_btn1()
     {       
         int temp = GameSDK.GetVipLevelByCoin6(Desk.Players[0].m_Coin6);
-        if (temp < LeiDaStore.MyLeidaInfo.level.vip)
+        if (temp < LeiDaStore.MyLeidaInfo.uplevel.vip)
         {
             UIManage.Self.ShowAllSuccesTips(ConstString.Constring.strHuiYuan + ConstString.Constring.strMenRank + ConstString.Constring.strWeiDaDao,5);
             return;
         }
        
-        if (Desk.Players[0].m_Coin0 < LeiDaStore.MyLeidaInfo.level.jb)
+        if (Desk.Players[0].m_Coin0 < LeiDaStore.MyLeidaInfo.uplevel.jb)
         {
             this.nomoney.SetActive(true);
             this.lbnomoney.text = ConstString.CoinName[0] + ConstString.Constring.strBuZu;

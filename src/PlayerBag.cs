@@ -1,7 +1,10 @@
-using UnityEngine;
-using System.Collections.Generic;
-
+/// <summary>
+/// 背包: the item list's Count is how many of an item the player holds
+/// </summary>
 public class PlayerBag
 {
-    public ItemSrc FindItem(int srcid) { return default(ItemSrc); }
+    public ItemSrc FindItem(int srcid)
+    {
+        return GameConfig.SrcItemList.GetSrcItemById(srcid);
+    }
 }
