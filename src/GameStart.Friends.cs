@@ -147,10 +147,10 @@ public static partial class GameStart
     {
         T row = Add<T>(path, "Item" + i);
         row.transform.localPosition = new Vector3(0, -height * i, 0);
-        foreach (string f in fields)
+        for (int k = 0; k < fields.Length; k++)
         {
-            if (f.StartsWith("ico")) FrField<UITexture>(row, path + "/Item" + i, f);
-            else FrField<UILabel>(row, path + "/Item" + i, f).transform.localPosition = new Vector3(100, 0, 0);
+            if (fields[k].StartsWith("ico")) FrField<UITexture>(row, path + "/Item" + i, fields[k]);
+            else FrField<UILabel>(row, path + "/Item" + i, fields[k]).transform.localPosition = new Vector3(100 * k, 0, 0);
         }
         return row;
     }
