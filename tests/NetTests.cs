@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -18,13 +19,9 @@ public class NetPeer : IDisposable
     TcpClient client;
     NetworkStream s;
 
-    /// <summary>Clears the static state a scene left (Self singletons, events, desk, room), listens and loads the scene.</summary>
+    /// <summary>Forgets the last desk and room, listens, loads the scene and takes the login.</summary>
     public NetPeer()
     {
-        foreach (Type t in typeof(GameStart).Assembly.GetTypes())
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if ((f.Name == "self" || typeof(Delegate).IsAssignableFrom(f.FieldType)) && !f.IsLiteral && !f.IsInitOnly && !t.ContainsGenericParameters)
-                    f.SetValue(null, null);
         Desk.Players = new Player[] { new Player(), new Player(), new Player(), new Player() };
         Desk.MySiteId = 0; Desk.DeskType = 0;
         Room.RoomList.Clear();
@@ -32,8 +29,7 @@ public class NetPeer : IDisposable
         listener.Start();
         GameConfig.ServerHost = "127.0.0.1";
         GameConfig.ServerPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-        Engine.Reset();
-        GameStart.Load();
+        Scene.Load();
         Task<TcpClient> accept = listener.AcceptTcpClientAsync();
         Until(() => accept.IsCompleted);
         client = accept.Result;
@@ -112,12 +108,17 @@ public class NetPeer : IDisposable
 
     public void Dispose() { client?.Close(); listener.Stop(); }
 
-    /// <summary>Login reply, room list (room 1, limit 1000), room result for room 1, a free desk with four players, own site given.</summary>
-    public void EnterDesk(byte mySite, byte deskType)
+    /// <summary>Login reply, room list (room 1, limit 1000), room result for room 1.</summary>
+    public void EnterRoom()
     {
         Send(1, 1, 1001, "me", 5000L, 7L, 0L, 1, 9, 33, "md5", 1234, (byte)0);
         Send(2, 1, (byte)1, 1, 0, (byte)1, 1000L);
         Send(2, 11, (byte)1, (byte)1, 1, 0, (byte)0, "");
+    }
+
+    /// <summary>A desk with four players (uids 1001.. by seat index, nicks p0.. by site, state 10).</summary>
+    public void SendDesk(byte mySite, byte deskType)
+    {
         List<object> desk = new List<object> { 77, deskType, 1001, "pwd", mySite };
         for (int site = 0; site < 4; site++)
             desk.AddRange(new object[] { 1001 + (site - mySite + 4) % 4, "p" + site, 2000L + site, (byte)10, 1, 0 });
@@ -132,17 +133,18 @@ public class NetTests
     public void SeatIndexIsTheSiteSeenFromTheOwnSite()
     {
         byte[][] want = { new byte[] { 0, 1, 2, 3 }, new byte[] { 3, 0, 1, 2 }, new byte[] { 2, 3, 0, 1 }, new byte[] { 1, 2, 3, 0 } };
-        for (byte own = 0; own < 4; own++)
+        using (NetPeer peer = new NetPeer())
         {
-            using (NetPeer peer = new NetPeer())
+            peer.EnterRoom();
+            for (byte own = 0; own < 4; own++)
             {
-                peer.EnterDesk(own, 0);
+                peer.SendDesk(own, 0);
                 Assert.Equal(own, Desk.GetMySiteID());
                 for (byte site = 0; site < 4; site++)
                 {
                     byte idx = want[own][site];
                     Assert.Equal(idx, Desk.GetPlayerIndexBySiteId(site));
-                    Assert.Equal("p" + site, Desk.Players[idx].Nick);
+                    Assert.Equal(("p" + site, idx), (Desk.Players[idx].Nick, Desk.Players[idx].PlayerIndex));
                     Assert.Same(Desk.Players[idx], Desk.GetPlayerByID(1001 + idx));
                 }
             }
