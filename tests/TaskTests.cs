@@ -87,15 +87,15 @@ public class TaskTests : IDisposable
     // the scene, with the task list the start asked for
     void Load(string json)
     {
-        if (GameStart.Root != null) UnityEngine.Object.Destroy(GameStart.Root);
-        Engine.Reset();
         // a new run: no task list yet
         DayTaskWWW.CurDayTask.Clear();
         Answered(json, () =>
         {
-            GameStart.Load();
+            Scene.Load();
             DayTaskWWW.Self.event_BeginDayTask += oper => answers++;
         });
+        // the other parts' waking is their tests' business
+        Engine.Errors.Clear();
     }
 
     static List<string> Ids()
@@ -124,9 +124,10 @@ public class TaskTests : IDisposable
         Assert.Equal(Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(key))).ToLowerInvariant(), f["arr6"]);
         Assert.Equal(new[] { "12", "15" }, Ids());
         // 不是JSON: 记录错误, 列表为空
-        Load("<html>busy</html>");
+        DayTaskWWW.CurDayTask.Clear();
+        Answered("<html>busy</html>", () => DayTaskWWW.Self.DayTaskOper(1, ""));
         Assert.Empty(DayTaskWWW.CurDayTask);
-        Assert.Single(Engine.Errors);
+        Assert.Contains("'<'", Assert.Single(Engine.Errors));
     }
 
     const string List0 = "UI/Frames/DayTask/Tasks/List/";
@@ -183,7 +184,7 @@ public class TaskTests : IDisposable
         Assert.Equal("金币2200", prize.Find("Desc").GetComponent<UILabel>().text);
         Assert.NotNull(prize.Find("Ico").GetComponent<UITexture>().mainTexture);
         Assert.False(GameStart.Find("UI/Frames/DayTask/Tasks").gameObject.activeSelf);
-        Engine.Step(0.3f);
+        for (int i = 0; i < 10; i++) Engine.Step(0.05f);
         Assert.Equal(new Vector3(1.2f, 1.2f, 1f), prize.localScale);
         Frame().sm_click_btnPrizeItem();
         for (int i = 0; i < 20; i++) Engine.Step(0.05f);

@@ -7,9 +7,9 @@ public class WheelTests
 {
     static ZPXiaZhuFrm Load()
     {
-        Engine.Reset();
-        GameStart.Load();
+        Scene.Load();
         Engine.Step(0.02f);
+        Engine.Errors.Clear();
         return GameStart.Find("Wheel/XiaZhu").GetComponent<ZPXiaZhuFrm>();
     }
 
