@@ -30,7 +30,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<float, Action>> timers = new List<KeyValuePair<float, Action>>();
         static readonly List<Object> toDestroy = new List<Object>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static float fixedTime;
         internal static bool inFrame;
         internal static readonly List<string> guiLabels = new List<string>();
@@ -54,7 +54,7 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type t, string name)
         {
-            string key = t.FullName + ":" + name;
+            (Type, string) key = (t, name);
             MethodInfo m;
             if (methods.TryGetValue(key, out m)) return m;
             for (Type b = t; b != null && m == null; b = b.BaseType)
