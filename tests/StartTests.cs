@@ -17,15 +17,14 @@ public class StartTests
         Scene.Step(1f);
         Assert.True(root.activeInHierarchy);
 
-        // every tile pool built from the prefab, hidden: wall 108 + laizi, hands 4x14, discards 4x30,
-        // exchange 4x3, melds 4x16, flowers 4x24, and the prefab itself
-        Assert.Equal(458, Engine.AllObjects().Count(o => o.GetComponent<Majiang>() != null && !o.activeSelf));
-        Assert.Equal(14, GameRun.Self.playerHandsPai.MyPaiArr.Count);
+        // every tile pool hidden under its seat anchors: 56 hand tiles, the wall of 108, 4x30
+        // discards, 4x3 exchanged, 4x16 melds, 4x24 flowers
+        string[] rows = { "Hands", "Wall", "Discards", "Exchange", "Melds", "Flowers" };
+        int[] counts = { 56, 108, 120, 12, 64, 96 };
+        for (int r = 0; r < rows.Length; r++)
+            Assert.Equal(counts[r], Enumerable.Range(0, 4).Sum(i => Tiles("Table/" + rows[r] + "/" + i)));
         for (int i = 0; i < 4; i++)
-        {
-            Assert.Equal(3, Tiles("Table/Exchange/" + i));
-            Assert.Equal(24, Tiles("Table/Flowers/" + i));
-        }
+            Assert.Equal(14, Tiles("Table/Hands/" + i));
 
         // the panels that hide themselves on waking, the parked camera, the seat without dealer or counter
         Assert.False(uiMainOper.Self.gameObject.activeSelf);
@@ -41,5 +40,12 @@ public class StartTests
         Assert.False(GameStart.Find("Table/Seat/Zhuang0").gameObject.activeSelf);
         Assert.False(GameStart.Find("Table/Seat/Num0").gameObject.activeSelf);
         Assert.Contains("GUI (10, 350) \"50.00\"", Engine.Dump());
+
+        // UIManage serves each frame the table code asks for
+        Assert.NotNull(UIManage.Self.GetFrm<UIFrmTips>());
+        Assert.NotNull(UIManage.Self.GetFrm<UIFrmGirlTips>());
+        Assert.NotNull(UIManage.Self.GetFrm<UIFrmPayOne>());
+        Assert.NotNull(UIManage.Self.GetFrm<UIFrmShopBuyItem>());
+        Assert.NotNull(UIManage.Self.GetFrm<UIFrmDayTask>());
     }
 }
