@@ -12,7 +12,8 @@
  *   Table/Majiang         the tile prefab, inactive: Majiang, child "mj"; prefPai of the five above
  *   Table/Msg             GameMsg
  *   Table/Dice            CtrSaizi
- *   Table/Seat            CtrDeskSeat: Light0..3 (TweenColor), Zi0..3, Zhuang0..3, Num0..1 (Renderer)
+ *   Table/Seat            CtrDeskSeat: Light0..3 (TweenColor), Zi0..3, Zhuang0..3 (seat i's side of the
+ *                         centre), Num0..1 (Renderer, the tiles-left digits)
  *   Table/Camera          Camera, CameraAni, InputAccVal
  *   Table/Sweep           ClearDesk: Push0..3 (Rigidbody)
  *   Table/Effects         EffectHelper, KeyPoint 0..3 (its children)
@@ -56,11 +57,15 @@ public static partial class GameStart
         GameObject[] zhuang = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
+            Vector3 side = Quaternion.Euler(0, -90 * i, 0) * new Vector3(0, 0, -0.6f);
             lights[i] = Add<TweenColor>("Table/Seat", "Light" + i);
+            lights[i].transform.localPosition = side;
             lights[i].to = new Color32(255, 253, 98, 255);
             lights[i].enabled = false;
             zi[i] = Add("Table/Seat", "Zi" + i);
+            zi[i].transform.localPosition = side;
             zhuang[i] = Add("Table/Seat", "Zhuang" + i);
+            zhuang[i].transform.localPosition = side;
             zhuang[i].SetActive(false);
         }
         Renderer[] nums = new Renderer[2];
