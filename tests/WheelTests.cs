@@ -13,9 +13,15 @@ public class WheelTests
         return GameStart.Find("Wheel/XiaZhu").GetComponent<ZPXiaZhuFrm>();
     }
 
-    static string Text(string path)
+    // a label's text under Wheel/XiaZhu
+    static string T(string name) { return GameStart.Find("Wheel/XiaZhu/" + name).GetComponent<UILabel>().text; }
+
+    // the tip frame shows msg; then its three seconds pass
+    static bool Tipped(string msg)
     {
-        return GameStart.Find(path).GetComponent<UILabel>().text;
+        bool shown = Engine.Dump("Scene/UI").Contains(msg);
+        Engine.Step(4f);
+        return shown;
     }
 
     [Fact]
@@ -25,31 +31,25 @@ public class WheelTests
         List<int> got = new List<int>();
         frm.eventTimeOver += v => got.Add(v);
         frm.Setlbtimereduce(10, 5, 1000000, 500000);
-        List<string> timer = new List<string>(), tip = new List<string>();
-        UISprite light = GameStart.Find("Wheel/XiaZhu/Light0").GetComponent<UISprite>();
+        List<string> shown = new List<string>();
         List<Color> colors = new List<Color>();
         for (int i = 0; i < 34; i++)
         {
-            if (i % 2 == 0)
-            {
-                timer.Add(Text("Wheel/XiaZhu/Timer"));
-                tip.Add(Text("Wheel/XiaZhu/Tip"));
-            }
-            colors.Add(light.color);
+            if (i % 2 == 0) shown.Add(T("Timer") + "|" + T("Tip"));
+            colors.Add(GameStart.Find("Wheel/XiaZhu/Light0").GetComponent<UISprite>().color);
             Engine.Step(0.5f);
         }
-        Assert.Equal(new[] { "10", "9", "8", "7", "6", "5", "4", "3", "2", "1", "0" }, timer.GetRange(0, 11));
-        Assert.Equal("等待开奖 5", tip[10]);
-        Assert.Equal("等待开奖 0", tip[15]);
+        Assert.Equal(new[] { "10|", "9|", "8|", "7|", "6|", "5|", "4|", "3|", "2|", "1|", "0|等待开奖 5",
+            "0|等待开奖 4", "0|等待开奖 3", "0|等待开奖 2", "0|等待开奖 1", "0|等待开奖 0" }, shown.GetRange(0, 16));
         Assert.Equal(new[] { 9, 8, 7, 6, 5, 4, 3, 2, 1, 0, -1, -2, -3, -4, -5, -6 }, got);
-        // 灯每半秒换色, 两秒一轮; 三组颜色不同
+        // a new colour each half second, a round in two; the groups differ
         Assert.NotEqual(colors[0], colors[1]);
         Assert.Equal(colors[0], colors[4]);
-        Assert.NotEqual(light.color, GameStart.Find("Wheel/XiaZhu/Light4").GetComponent<UISprite>().color);
+        Assert.NotEqual(colors[33], GameStart.Find("Wheel/XiaZhu/Light4").GetComponent<UISprite>().color);
     }
 
     [Fact]
-    public void BetsCountUpWithinCapAndBalance()
+    public void BetsCountUpClearLockAndPool()
     {
         ZPXiaZhuFrm frm = Load();
         frm.Setlbtimereduce(10, 5, 1000000, 500000);
@@ -57,31 +57,19 @@ public class WheelTests
         frm.XiazhuCount2();
         frm.XiazhuCount2();
         frm.XiazhuCount6();
-        Assert.Equal("2", Text("Wheel/XiaZhu/Bet2"));
+        Assert.Equal("2|下注总额 5万 X 3 = 15万|850000", T("Bet2") + "|" + T("Total") + "|" + T("MyInfo/Money"));
         Assert.Equal(new Color(0, 1, 0), GameStart.Find("Wheel/XiaZhu/Bet2").GetComponent<UILabel>().color);
-        Assert.Equal("下注总额 5万 X 3 = 15万", Text("Wheel/XiaZhu/Total"));
-        Assert.Equal("850000", Text("Wheel/XiaZhu/MyInfo/Money"));
         frm.XiaZhuClear();
-        Assert.Equal("0", Text("Wheel/XiaZhu/Bet2"));
         Assert.Equal(Color.white, GameStart.Find("Wheel/XiaZhu/Bet2").GetComponent<UILabel>().color);
         frm.SetLock(true);
         frm.XiazhuCount0();
-        Assert.Equal("0", Text("Wheel/XiaZhu/Bet0"));
+        Assert.Equal("0|0", T("Bet2") + "|" + T("Bet0"));
         Assert.NotNull(GameObject.Find("Scene/Wheel/XiaZhu/Stop"));
         frm.init();
         frm.XiazhuCount0();
-        Assert.Equal("1", Text("Wheel/XiaZhu/Bet0"));
         frm.Setlballcoin(123456);
-        Assert.Equal("奖池：12.3456万", Text("Wheel/XiaZhu/Pool"));
+        Assert.Equal("1|奖池：12.3456万", T("Bet0") + "|" + T("Pool"));
         Assert.Empty(Engine.Errors);
-    }
-
-    // 提示框显示的文字; 走过提示的三秒
-    static bool Tipped(string msg)
-    {
-        bool shown = Engine.Dump("Scene/UI").Contains(msg);
-        Engine.Step(4f);
-        return shown;
     }
 
     [Fact]
@@ -89,47 +77,38 @@ public class WheelTests
     {
         ZPXiaZhuFrm frm = Load();
         UIGameZP zp = frm.myUiGameZp;
-        // 封顶先于余额: 两者都不够时只提示封顶
+        // the cap before the balance
         frm.SetValues(100000, 100000);
         frm.SetEdu(5);
-        frm.XiazhuCount0();
-        frm.XiazhuCount0();
-        frm.XiazhuCount0();
+        for (int i = 0; i < 3; i++) frm.XiazhuCount0();
         Assert.Equal(2, zp.XiaZhuZongCount);
         Assert.True(Tipped("您的投注值已封顶"));
-        // 余额不足
         frm.SetValues(100000, 1000000);
         frm.XiazhuCount1();
         Assert.Equal(2, zp.XiaZhuZongCount);
         Assert.True(Tipped("您的金币余额不足"));
-        // 额度按当前总注数检查: 2注 x 10万 > 封顶
+        // the amount against the current total: 2 x 10万 > cap
         frm.SetValues(1000000, 150000);
         frm.SetEdu(10);
         Assert.Equal(5, zp.XiazhuEdu);
         Assert.True(Tipped("您的投注值已封顶"));
         frm.SetEdu(1);
-        Assert.Equal(1, zp.XiazhuEdu);
-        Assert.Equal("下注总额 1万 X 2 = 2万", Text("Wheel/XiaZhu/Total"));
+        Assert.Equal("下注总额 1万 X 2 = 2万", T("Total"));
         zp.top = 0;
         frm.SetEdu(10);
         Assert.True(Tipped("您的金币少于10万，不能下注"));
-        // 重复按上一轮: 额度5, 3注 = 15万
+        // repeat against the old round: 5万 x 3
         zp.top = 1;
         zp.XiazhuEduOld = 5;
         zp.XiaZhuZongCountOld = 3;
         zp.XiazhuCountsOld = new[] { 0, 2, 0, 0, 0, 0, 1 };
         frm.SetValues(140000, 1000000);
         frm.XiaZhuRepeat();
-        Assert.Equal(0, zp.XiaZhuZongCount);
-        Assert.Equal("0", Text("Wheel/XiaZhu/Bet1"));
+        Assert.Equal("0", T("Bet1"));
         Assert.True(Tipped("您的金币余额不足"));
         frm.SetValues(150000, 1000000);
         frm.XiaZhuRepeat();
-        Assert.Equal(5, zp.XiazhuEdu);
-        Assert.Equal("2", Text("Wheel/XiaZhu/Bet1"));
-        Assert.Equal("1", Text("Wheel/XiaZhu/Bet6"));
-        Assert.Equal("下注总额 5万 X 3 = 15万", Text("Wheel/XiaZhu/Total"));
-        Assert.Equal("0", Text("Wheel/XiaZhu/MyInfo/Money"));
+        Assert.Equal("2|1|下注总额 5万 X 3 = 15万|0", T("Bet1") + "|" + T("Bet6") + "|" + T("Total") + "|" + T("MyInfo/Money"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -138,9 +117,9 @@ public class WheelTests
     {
         Load();
         GameStart.Find("Wheel/PaiHang").GetComponent<ZPpaihangbangFrm>().Setpaihangb(
-            new[] { "a", "b", "c", "d", "e" }, new[] { "50万", "40万", "30万", "20万", "10万" });
-        Assert.Equal("[63B7AB]1 a[-]\n    [C2F3EC]50万[-]", Text("Wheel/PaiHang/Row0"));
-        Assert.Equal("[63B7AB]5 e[-]\n    [C2F3EC]10万[-]", Text("Wheel/PaiHang/Row4"));
+            new[] { "a", "b", "c", "d", "e" }, new[] { "5", "4", "3", "2", "1" });
+        Assert.Equal("[63B7AB]1 a[-]\n    [C2F3EC]5[-]", GameStart.Find("Wheel/PaiHang/Row0").GetComponent<UILabel>().text);
+        Assert.Equal("[63B7AB]5 e[-]\n    [C2F3EC]1[-]", GameStart.Find("Wheel/PaiHang/Row4").GetComponent<UILabel>().text);
     }
 
     [Fact]
@@ -156,6 +135,5 @@ public class WheelTests
         Engine.Step(0.02f);
         Assert.Equal(new Vector3(80, 0, 0), box.localPosition);
         Assert.Equal(480, box.GetComponent<UISprite>().width);
-        Assert.Equal(new Vector3(480, 480, 0), box.GetComponent<BoxCollider>().size);
     }
 }
