@@ -61,6 +61,12 @@ namespace UnityEngine
         }
     }
 
+    public enum SendMessageOptions
+    {
+        RequireReceiver = 0,
+        DontRequireReceiver = 1
+    }
+
     public sealed class GameObject : Object
     {
         internal List<Component> components = new List<Component>();
@@ -150,7 +156,8 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool found = false;
             foreach (Component c in components.ToArray())
@@ -161,7 +168,7 @@ namespace UnityEngine
                 found = true;
                 Engine.Invoke(c, m, value);
             }
-            if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
+            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
 
         /// <summary>Finds an active object by name, or by a path from a root such as "UI/Panel/Button".</summary>
