@@ -84,7 +84,7 @@ public class OperWWW : MonoBehaviour
         }
     }
 
-    /// <summary>道具、商城和礼物商店: loaded once at the start</summary>
+    /// <summary>道具 (with the bag's counts)、商城和礼物商店: loaded once at the start</summary>
     public void GetLists()
     {
         StartCoroutine(Post("config.php", Form(0), delegate(string text)
@@ -102,6 +102,7 @@ public class OperWWW : MonoBehaviour
             {
                 giftstore.mygiftstore.Add(GameConfig.SrcItemList.GetSrcItemById(id));
             }
+            Desk.Players[0].Bag = new PlayerBag();
         }));
     }
 
