@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 窗体管理: serves the frames under its object (Scene/UI/Frames), by type.
+/// 窗体管理: serves the frames under Scene/UI (its own Scene/UI/Frames and the game frame), by type.
 /// </summary>
 public class UIManage : MonoBehaviour
 {
@@ -21,7 +21,7 @@ public class UIManage : MonoBehaviour
         UIFrmBase frm;
         if (!frms.TryGetValue(typeof(T), out frm) || frm == null)
         {
-            frm = this.gameObject.GetComponentInChildren<T>(true);
+            frm = this.transform.parent.gameObject.GetComponentInChildren<T>(true);
             frms[typeof(T)] = frm;
         }
         return (T)frm;
