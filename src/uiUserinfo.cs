@@ -28,6 +28,10 @@ public class uiUserinfo : MonoBehaviour
             uiUserinfo.self = this;
         }
         Init();
+        for (byte i = 0; i < 4; i++)
+        {
+            HideUser(i, false);
+        }
     }
 
     /// <summary>
