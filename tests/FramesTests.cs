@@ -33,6 +33,8 @@ public class FramesTests
             Assert.True(Shown("UI/Game/MainOper/Start"));
             peer.Send(3, 4, (byte)20, (byte)1, 1002, "west", 3000L, (byte)10, 1, 0);
             Assert.Equal(("west", "3000"), (Text("UI/Game/Userinfo/User1/Nick"), Text("UI/Game/Userinfo/User1/Coin")));
+            peer.Send(2, 75, 4, 0, 0, 1002, 1001, 0, 0, ""); // muted by west
+            Assert.True(Text("UI/Game/Chat/NoChat") == "west对你使用了禁言" && !Shown("UI/Game/Chat/Btn"));
             peer.Send(3, 4, (byte)21, (byte)1, 1002, "west", 3000L, (byte)0, 1, 0);
             Assert.False(Shown("UI/Game/Userinfo/User1"));
             peer.Send(4, 100, (byte)2);
