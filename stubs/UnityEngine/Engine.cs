@@ -325,6 +325,8 @@ namespace UnityEngine
             Time.time += deltaTime;
             foreach (Behaviour b in Running())
                 if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
+            // inside FixedUpdate, deltaTime is the fixed step, as in the engine
+            Time.deltaTime = Time.fixedDeltaTime;
             while (fixedTime + Time.fixedDeltaTime <= Time.time)
             {
                 fixedTime += Time.fixedDeltaTime;
@@ -336,6 +338,7 @@ namespace UnityEngine
                         rb.transform.position = rb.transform.position + rb.velocity * Time.fixedDeltaTime;
                 }
             }
+            Time.deltaTime = deltaTime;
             CallAll("Update");
             foreach (KeyValuePair<float, Action> t in timers.ToArray())
                 if (t.Key <= Time.time) { timers.Remove(t); t.Value(); }
