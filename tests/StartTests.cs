@@ -47,5 +47,7 @@ public class StartTests
         Assert.NotNull(UIManage.Self.GetFrm<UIFrmPayOne>());
         Assert.NotNull(UIManage.Self.GetFrm<UIFrmShopBuyItem>());
         Assert.NotNull(UIManage.Self.GetFrm<UIFrmDayTask>());
+        Assert.NotNull(UIManage.Self.GetFrm<uiGameMain>());
+        Assert.Empty(Engine.Errors);
     }
 }
