@@ -208,7 +208,7 @@ public static partial class GameStart
             {
                 arr[j] = Add(user, objs[j]);
                 if (j == 3 || j == 5)
-                    arr[j].AddComponent<UITexture>().mainTexture = new Texture2D(1, 1) { name = "eff_" + objs[j - 1].ToLower() };
+                    arr[j].AddComponent<UITexture>().mainTexture = new Texture2D(1, 1) { name = "eff_" + objs[j].Replace("Eff", "").ToLower() };
             }
             Set(users[i], "objArr", arr);
         }
