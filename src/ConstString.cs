@@ -39,4 +39,5 @@ public class ConstString
     public string strwaitque = "等待其他玩家定缺...";
     public string strWeiDaDao = "未达到";
     public string strYiWanCheng = "已完成";
+    public string strDelFriend = "确定删除好友{0}吗？"; // added for friends
 }

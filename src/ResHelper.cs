@@ -10,7 +10,6 @@ public class ResHelper
         eff.SetActive(false);
         return eff;
     }
-    public Texture GetHeadImg(string head) { return default(Texture); }
     private static ResHelper self;
     public static ResHelper Self
     {
@@ -20,5 +19,13 @@ public class ResHelper
                 self = new ResHelper();
             return self;
         }
+    }
+
+    // added for friends: the head pictures are not here, a blank placeholder named after the head
+    public Texture GetHeadImg(string head)
+    {
+        Texture2D tex = new Texture2D(2, 2);
+        tex.name = "head" + head;
+        return tex;
     }
 }
