@@ -57,7 +57,8 @@ public class TilesTests : System.IDisposable
     static NetPeer Desk0()
     {
         NetPeer peer = new NetPeer();
-        peer.EnterDesk(0, 0);
+        peer.EnterRoom();
+        peer.SendDesk(0, 0);
         return peer;
     }
 
@@ -102,7 +103,7 @@ public class TilesTests : System.IDisposable
             Tap(22); Tap(29); Tap(23);  // a fourth
             Assert.Equal(new byte[] { 21, 22, 29 }, Mine().Where(p => p.ISelected).Select(p => p.PaiVal));
             uiMainOper.Self.sm_ReChoose_click();
-            Assert.Empty(Mine().Where(p => p.ISelected));
+            Assert.DoesNotContain(Mine(), p => p.ISelected);
             Tap(24); Tap(21); Tap(23);
             uiMainOper.Self.sm_Huan_click();
             Assert.Equal("4 11 05-15-17-18", Next(peer, "4 11"));
@@ -148,8 +149,7 @@ public class TilesTests : System.IDisposable
                 peer.Send(4, 15, site, (byte)(site == 0 ? 2 : 1));
             Assert.Equal(new byte[] { 41, 44, 45, 49, 21, 22, 25, 29, 31, 33, 35, 39, 40 }, Hand());
             peer.Send(4, 15, (byte)0, (byte)5);
-            Assert.Contains("Userinfo/queArr0 (0, 0, 0)  sprite que3", Engine.Dump("Scene/UI"));
-            Assert.Contains("Userinfo/queArr1 (0, 0, 0)  sprite que2", Engine.Dump("Scene/UI"));
+            Assert.Equal(new[] { "que3", "que2", "que2", "que2" }, new[] { 0, 1, 2, 3 }.Select(i => GameStart.Find("UI/Game/Userinfo/User" + i + "/Que").GetComponent<UISprite>().spriteName));
         }
     }
 
