@@ -47,6 +47,7 @@ class FrWeb
     public string this[string page] { set { lock (this) answers[page] = value.Replace('\'', '"'); } }
     public bool Got(string request) { lock (this) return requests.Exists(r => r.StartsWith(request)); }
     public void Clear() { lock (this) { requests.Clear(); answers.Clear(); } }
+    public bool Has(string part) { lock (this) return requests.Exists(r => r.Contains(part)); } // added for settle
 }
 
 [Collection("scene")]
