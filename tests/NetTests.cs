@@ -175,4 +175,89 @@ public class NetTests
             Assert.Equal(200L, Room.GetRoomTypeByRoomIndex(4).LimitCoin[1].limitMin);
         }
     }
+
+    static bool Shown(string path) { return GameStart.Find(path).gameObject.activeInHierarchy; }
+
+    [Fact]
+    public void J1_EnterRoomSitAndReady()
+    {
+        using (NetPeer peer = new NetPeer())
+        {
+            peer.EnterRoom();
+            peer.SendDesk(2, 0);
+            peer.Send(3, 3, (byte)4, "");
+            Assert.True(Shown("UI/Game/MainOper/Begin"));
+            Assert.False(Shown("UI/Game/MainOper/Start"));
+
+            uiMainOper.Self.sm_Ready_Click(); // seated (10): ready
+            Assert.Equal("4 1 14", peer.Recv());
+            Assert.False(Shown("UI/Game/MainOper"));
+            peer.Send(4, 1, (byte)2, (byte)20);
+            Assert.Equal(20, Desk.Players[0].State);
+
+            peer.Send(3, 4, (byte)0, (byte)2, 1001, "me", 4000L, (byte)0, 1, 0); // own player off the desk
+            Assert.Equal("4000", GameStart.Find("UI/Game/Userinfo/User0/Coin").GetComponent<UILabel>().text);
+            uiMainOper.Self.sm_Ready_Click();
+            Assert.Equal("3 1 01-00-00-00-00-00-00-00-00", peer.Recv());
+
+            peer.SendDesk(2, 1); // a pay desk
+            peer.Send(3, 3, (byte)4, "");
+            Assert.True(Shown("UI/Game/MainOper/Start"));
+            Assert.False(Shown("UI/Game/MainOper/Begin"));
+            uiMainOper.Self.sm_Begin_Click();
+            Assert.Equal("3 1 02-00-00-00-00-00-00-00-00", peer.Recv());
+            Assert.Equal("2 11 02-00-00-00-01-00-00-00" + string.Concat(Enumerable.Repeat("-00-00-00-00", 4)), peer.Recv());
+            Assert.Empty(Engine.Errors);
+        }
+    }
+
+    [Fact]
+    public void J14_LeaveTheDeskOrTheRoom()
+    {
+        using (NetPeer peer = new NetPeer())
+        {
+            peer.EnterRoom();
+            peer.SendDesk(0, 0);
+            peer.Send(4, 1, (byte)0, (byte)20);
+            uiMainOper.Self.sm_Leave_Click(); // free desk: leave it and find another
+            Assert.Equal("3 1 02-00-00-00-00-00-00-00-00", peer.Recv());
+            Assert.Equal("3 1 01-00-00-00-00-00-00-00-00", peer.Recv());
+
+            peer.Send(4, 100, (byte)2); // the continue / change desk set, 10 s to choose
+            Assert.True(Shown("UI/Game/MainOper/Ready") && Shown("UI/Game/MainOper/Leave") && Shown("UI/Game/Daojishi"));
+            Scene.Step(10.5f);
+            Assert.Equal("3 1 02-00-00-00-00-00-00-00-00", peer.Recv());
+            Assert.True(Shown("UI/Game/MainOper/Begin"));
+
+            peer.SendDesk(0, 1);
+            peer.Send(4, 1, (byte)0, (byte)20);
+            uiMainOper.Self.sm_Leave_Click(); // pay desk: leave the room
+            Assert.Equal("3 1 02-00-00-00-00-00-00-00-00", peer.Recv());
+            Assert.StartsWith("2 11 02-00-00-00-01-00-00-00", peer.Recv());
+            uiMainOper.Self.sm_back_click(); // in a game: not ready, then out
+            Assert.Equal("4 1 0A", peer.Recv());
+            Assert.False(Shown("UI/Game"));
+            Assert.Empty(Engine.Errors);
+        }
+    }
+
+    [Fact]
+    public void J15_PropsBetweenSeats()
+    {
+        using (NetPeer peer = new NetPeer())
+        {
+            peer.EnterRoom();
+            peer.SendDesk(3, 0); // uids 1001..1004 at seat indexes 0..3
+            peer.Send(2, 75, 5, 1, 0, 1002, 1003, 0, 300, "");
+            Assert.True(Shown("UI/Game/EffObj/User1/Flower"));
+            Scene.Step(0.8f);
+            Assert.Equal("+300", GameStart.Find("UI/Game/EffObj/User2/Fen").GetComponent<UILabel>().text);
+            Assert.True(Shown("UI/Game/EffObj/User2/Fen"));
+            peer.Send(2, 75, 6, 1, 0, 1004, 1002, 0, 0, "");
+            Assert.True(Shown("UI/Game/EffObj/User3/Slipper"));
+            peer.Send(2, 75, 3, 2, 0, 1004, 0, 0, 0, "");
+            Assert.Equal(2, GameRun.Self.currDeskData.JiaBeiVal[3]);
+            Assert.Empty(Engine.Errors);
+        }
+    }
 }
