@@ -260,4 +260,22 @@ public class NetTests
             Assert.Empty(Engine.Errors);
         }
     }
+
+    [Fact]
+    public void MissingSuitAndDrawnGameMessagesReachTheTable()
+    {
+        using (NetPeer peer = new NetPeer())
+        {
+            peer.EnterRoom();
+            peer.SendDesk(1, 0);
+            peer.Send(4, 15, (byte)0, (byte)4); // ask
+            Assert.Equal(ConstString.Constring.strwaitque, GameStart.Find("UI/Frames/Tips/txt").GetComponent<UILabel>().text);
+            peer.Send(4, 15, (byte)3, (byte)2); // site 3 seen from site 1 sits at index 2
+            Assert.Equal(new byte[] { 0, 0, 3, 0 }, GameRun.Self.currDeskData.DingQueArr);
+            Assert.DoesNotContain("Huang", Engine.Dump());
+            peer.Send(4, 51);
+            Assert.Contains("Huang", Engine.Dump());
+            Assert.Empty(Engine.Errors);
+        }
+    }
 }
