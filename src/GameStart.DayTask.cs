@@ -1,9 +1,10 @@
 /*
  * The start's daily-task part: DayTaskWWW (woken first, the frame subscribes to it), the task frame
  * under UI/Frames (hidden until shown) with its six rows in a scrolled list, the all-done note and
- * the prize panel; after the scene woke, the task list is asked from the web server once.
+ * the prize panel; once the player is logged in, the task list is asked from the web server once.
  */
 using UnityEngine;
+using System.Collections;
 
 public static partial class GameStart
 {
@@ -55,6 +56,16 @@ public static partial class GameStart
     // 大厅进入时取任务列表
     static partial void LoadDayTask()
     {
+        DayTaskWWW.Self.StartCoroutine(DayTaskAfterLogin());
+    }
+
+    // as the hall: the list is asked for once the login reply filled the account it is signed with
+    static IEnumerator DayTaskAfterLogin()
+    {
+        while (MessageLogic.m_LoginState != 3)
+        {
+            yield return null;
+        }
         DayTaskWWW.Self.DayTaskOper(1, string.Empty);
     }
 }

@@ -86,8 +86,10 @@ public class TaskTests : IDisposable
         DayTaskWWW.CurDayTask.Clear();
         Answered(json, () =>
         {
+            MessageLogic.m_LoginState = 0;
             Scene.Load();
             DayTaskWWW.Self.event_BeginDayTask += oper => answers++;
+            MessageLogic.m_LoginState = 3; // the login reply came
         });
         Engine.Errors.Clear();
     }
