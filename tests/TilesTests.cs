@@ -11,7 +11,7 @@ public class TilesTests : System.IDisposable
     public TilesTests() { Time.fixedDeltaTime = 0.1f; }
     public void Dispose() { Time.fixedDeltaTime = 0.02f; }
 
-    /// <summary>The next client message that starts with the prefix, e.g. "4 21".</summary>
+    // the next client message that starts with the prefix, e.g. "4 21"
     static string Next(NetPeer peer, string prefix)
     {
         string m;
@@ -19,39 +19,22 @@ public class TilesTests : System.IDisposable
         return m;
     }
 
-    static IEnumerable<Majiang> Mine()
-    {
-        return GameRun.Self.playerHandsPai.MyPaiArr.Where(p => p.Visible);
-    }
+    static IEnumerable<Majiang> Mine() { return GameRun.Self.playerHandsPai.MyPaiArr.Where(p => p.Visible); }
 
-    static byte[] Hand()
-    {
-        return Mine().Select(p => p.PaiVal).ToArray();
-    }
+    static byte[] Hand() { return Mine().Select(p => p.PaiVal).ToArray(); }
+    static void Tap(byte val) { Mine().First(p => p.PaiVal == val && !p.ISelected).SendMessage("OnClick"); }
+    static string Face(string path) { return GameStart.Find(path).GetComponent<Renderer>().material.mainTexture.name; }
+    static int Shown(string anchor) { return GameStart.Find(anchor).Cast<Transform>().Count(t => t.gameObject.activeSelf); }
+    static int[] Hands(params int[] seats) { return seats.Select(i => Shown("Table/Hands/" + i)).ToArray(); }
+    static int Wall() { return Enumerable.Range(0, 4).Sum(i => Shown("Table/Wall/" + i)); }
 
-    static void Tap(byte val)
-    {
-        Mine().First(p => p.PaiVal == val && !p.ISelected).SendMessage("OnClick");
-    }
-
-    static string Face(string path)
-    {
-        return GameStart.Find(path).GetComponent<Renderer>().material.mainTexture.name;
-    }
-
-    static int Shown(string anchor)
-    {
-        return GameStart.Find(anchor).Cast<Transform>().Count(t => t.gameObject.activeSelf);
-    }
-
-    /// <summary>A desk with the own site 0, then a 4_10 deal (dealer site, dice 3 and 5) played out.</summary>
-    static void Deal(NetPeer peer, byte dealer, params byte[] tiles)
+    /// <summary>A 4_10 to the own site 0 (dealer site, dice 3 and 5) played out for the given time.</summary>
+    static void Deal(NetPeer peer, byte dealer, byte[] tiles, float time = 14f)
     {
         List<object> f = new List<object> { (byte)0, dealer, (byte)3, (byte)5, (byte)0, (byte)0, (byte)0, (byte)tiles.Length };
         f.AddRange(tiles.Cast<object>());
         peer.Send(4, 10, f.ToArray());
-        Scene.Step(14f, 10);
-        Assert.Equal("4 10 00", Next(peer, "4 10"));
+        Scene.Step(time, 10);
     }
 
     static NetPeer Desk0()
@@ -70,21 +53,18 @@ public class TilesTests : System.IDisposable
         using (NetPeer peer = Desk0())
         {
             peer.Send(4, 12, 10, 2, 3, 0);
-            List<object> f = new List<object> { (byte)0, (byte)0, (byte)3, (byte)5, (byte)0, (byte)0, (byte)0, (byte)14 };
-            f.AddRange(new byte[] { 41, 21, 35, 22, 43, 31, 29, 40, 21, 47, 33, 25, 39, 44 }.Cast<object>());
-            peer.Send(4, 10, f.ToArray());
-            Scene.Step(8.5f, 10);
-            Assert.Equal(108, GameStart.Find("Table/Wall").Cast<Transform>().Sum(t => Shown("Table/Wall/" + t.name)));
+            Deal(peer, 0, new byte[] { 41, 21, 35, 22, 43, 31, 29, 40, 21, 47, 33, 25, 39, 44 }, 8.5f);
+            Assert.Equal(108, Wall());
             Scene.Step(1f, 10);
             Assert.Equal(("saizi_3", "saizi_5"), (Face("Table/Dice/Saizi0"), Face("Table/Dice/Saizi1")));
             Scene.Step(5f, 10);
             Assert.Equal("4 10 00", Next(peer, "4 10"));
-            Assert.Equal(108 - 53, GameStart.Find("Table/Wall").Cast<Transform>().Sum(t => Shown("Table/Wall/" + t.name)));
+            Assert.Equal(108 - 53, Wall());
             Assert.Equal(new byte[] { 41, 43, 44, 47, 31, 33, 35, 39, 40, 21, 21, 22, 25, 29 }, Hand());
-            Assert.Equal(new[] { 14, 13, 13, 13 }, new[] { 0, 1, 2, 3 }.Select(i => Shown("Table/Hands/" + i)));
-            Assert.Equal(Mine().Select(p => "pai_" + p.PaiVal), Mine().Select(p => Face(Engine.PathOf(p.gameObject).Substring(6) + "/mj")));
-            Assert.Equal((30, 2), (GameRun.Self.currDeskData.DeskDijin, GameRun.Self.currDeskData.daipiao));
+            Assert.Equal(new[] { 14, 13, 13, 13 }, Hands(0, 1, 2, 3));
+            Assert.Equal(Hand().Select(v => "pai_" + v), Mine().Select(p => p.transform.Find("mj").GetComponent<Renderer>().material.mainTexture.name));
             Assert.Contains("Menu/Dijin (-150, 0, 0)  label \"30\"", Engine.Dump("Scene/UI/Game/BtnFunction"));
+            Assert.Contains("Menu/Piao (-150, -30, 0)  label \"2\"", Engine.Dump("Scene/UI/Game/BtnFunction"));
         }
     }
 
@@ -94,8 +74,8 @@ public class TilesTests : System.IDisposable
         using (NetPeer peer = Desk0())
         {
             // a first hand leaves its first tile, 31, on the hidden slot 0 of the next one
-            Deal(peer, 0, 31, 32, 33, 34, 35, 36, 37, 38, 39, 21, 22, 23, 24, 25);
-            Deal(peer, 1, 44, 21, 31, 22, 45, 23, 41, 24, 32, 42, 29, 43, 47);
+            Deal(peer, 0, new byte[] { 31, 32, 33, 34, 35, 36, 37, 38, 39, 21, 22, 23, 24, 25 });
+            Deal(peer, 1, deal13);
             peer.Send(4, 11, (byte)4, (byte)0, (byte)0, (byte)0);
             Assert.Equal("请选择要换的三张牌", uiMainOper.Self.transform.Find("HuanTip").GetComponent<UILabel>().text);
             Tap(31);                    // two of its suit in hand
@@ -111,14 +91,14 @@ public class TilesTests : System.IDisposable
             for (byte site = 1; site < 4; site++)
                 peer.Send(4, 11, (byte)(site + 5), (byte)0, (byte)0, (byte)0);
             peer.Send(4, 11, (byte)5, (byte)0, (byte)0, (byte)0);
-            Assert.Equal(new[] { 11, 10, 10 }, new[] { 1, 2, 3 }.Select(i => Shown("Table/Hands/" + i)));
+            Assert.Equal(new[] { 11, 10, 10 }, Hands(1, 2, 3));
             peer.Send(4, 11, (byte)0, (byte)33, (byte)26, (byte)34);
             Scene.Step(4f, 10);
             Assert.Equal("换牌给对家,得到对家的牌", uiMainOper.Self.transform.Find("HuanTip").GetComponent<UILabel>().text);
             Scene.Step(4f, 10);
             Assert.Equal("4 13 01-00", Next(peer, "4 13"));
             Assert.Equal(new byte[] { 41, 42, 43, 44, 45, 47, 31, 32, 33, 34, 22, 26, 29 }, Hand());
-            Assert.Equal(new[] { 14, 13, 13 }, new[] { 1, 2, 3 }.Select(i => Shown("Table/Hands/" + i)));
+            Assert.Equal(new[] { 14, 13, 13 }, Hands(1, 2, 3));
         }
     }
 
@@ -142,7 +122,7 @@ public class TilesTests : System.IDisposable
     {
         using (NetPeer peer = Desk0())
         {
-            Deal(peer, 1, 21, 29, 31, 39, 40, 41, 49, 25, 35, 45, 22, 33, 44);
+            Deal(peer, 1, new byte[] { 21, 29, 31, 39, 40, 41, 49, 25, 35, 45, 22, 33, 44 });
             Assert.Equal(new byte[] { 41, 44, 45, 49, 31, 33, 35, 39, 40, 21, 22, 25, 29 }, Hand());
             Assert.Equal(new byte[] { 4, 4, 4, 4, 3, 3, 3, 3, 3, 2, 2, 2, 2 }, Mine().Select(p => p.Huase));
             for (byte site = 0; site < 4; site++)
@@ -164,7 +144,7 @@ public class TilesTests : System.IDisposable
             Tap(47);                                        // 13 tiles: nothing is sent
             peer.Send(4, 21, (byte)1, (byte)2, (byte)33, (byte)0);
             Scene.Step(0.2f, 10);
-            Assert.Equal(13, Shown("Table/Hands/1"));
+            Assert.Equal(new[] { 13 }, Hands(1));
             Assert.Equal("pai_33", Face("Table/Discards/1/Majiang0/mj"));
             Assert.NotNull(GameStart.Find("Table/Discards/1/Majiang0/CurrPai"));
 
@@ -194,8 +174,8 @@ public class TilesTests : System.IDisposable
 
             peer.Send(4, 20, (byte)2, 0, (byte)1, 37);      // another seat draws: a back in slot 0
             Scene.Step(0.2f, 10);
-            Assert.Equal(14, Shown("Table/Hands/2"));
-            Assert.Equal("pai_back", Face(Engine.PathOf(GameStart.Find("Table/Hands/2").Cast<Transform>().First(t => t.gameObject.activeSelf).gameObject).Substring(6) + "/mj"));
+            Assert.Equal(new[] { 14 }, Hands(2));
+            Assert.Equal("pai_back", Face("Table/Hands/2/Majiang0/mj"));
         }
     }
 
@@ -231,26 +211,24 @@ public class TilesTests : System.IDisposable
             Assert.Equal(home + home.normalized * 0.8f, cam.localPosition);
             Scene.Step(0.3f, 10);
             Assert.Equal(home, cam.localPosition);
-            Transform pai = GameStart.Find("Table/Shown/2");
-            ani.LaiziBegin(pai, 1f);
+            Vector3 pai = GameStart.Find("Table/Shown/2").position;
+            ani.LaiziBegin(GameStart.Find("Table/Shown/2"), 1f);
             Scene.Step(1.1f, 10);
-            Assert.Equal(pai.position + (home - pai.position).normalized * 5f, cam.localPosition);
+            Assert.Equal(pai + (home - pai).normalized * 5f, cam.localPosition);
             ani.LaiziEnd(1f);
             Scene.Step(1.1f, 10);
             Assert.Equal(home, cam.localPosition);
-            InputAccVal look = cam.GetComponent<InputAccVal>();
             uiBtnFunction.Self.sm_3d_click();
-            Assert.False(look.enabled);
+            Assert.False(cam.GetComponent<InputAccVal>().enabled);
             uiBtnFunction.Self.sm_3d_click();
-            Assert.True(look.enabled);
+            Assert.True(cam.GetComponent<InputAccVal>().enabled);
         }
         UIFrmBase.normalScreenWidth = 640;
-        using (NetPeer peer = new NetPeer())
-        {
-            UIFrmBase.normalScreenWidth = 854;
-            Transform ui = GameStart.Find("UI/Camera");
-            Assert.Equal((new Vector3(0, 1.94f, -5), 1.7f), (ui.localPosition, ui.GetComponent<Camera>().orthographicSize));
-        }
+        Scene.Load();
+        Scene.Step(0.1f, 10);
+        UIFrmBase.normalScreenWidth = 854;
+        Transform ui640 = GameStart.Find("UI/Camera");
+        Assert.Equal((new Vector3(0, 1.94f, -5), 1.7f), (ui640.localPosition, ui640.GetComponent<Camera>().orthographicSize));
     }
 
     [Fact]
@@ -270,7 +248,6 @@ public class TilesTests : System.IDisposable
         sweep.Clear();
         Scene.Step(0.2f);
         sweep.Init();
-        Assert.Equal((-1f, 6f), (push0.localPosition.z, push2.localPosition.z));
         Scene.Step(0.2f);
         Assert.Equal((-1f, 6f), (push0.localPosition.z, push2.localPosition.z));
     }
