@@ -2,11 +2,30 @@
 // with given times (no real waiting).
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public static class Scene
 {
+    /// <summary>Before any test: the settings' servers become a loopback port that nothing listens on,
+    /// so a scene that no test serves connects nowhere; a test that serves them sets its own.</summary>
+    [ModuleInitializer]
+    internal static void NoServers()
+    {
+        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        GameConfig.ServerHost = "127.0.0.1";
+        GameConfig.ServerPort = port;
+        GameConfig.WebUrl = "http://127.0.0.1:" + port + "/";
+        GameConfig.URL_Daytask = GameConfig.WebUrl + "daytask.php";
+        GameConfig.URL_GameAdPic = GameConfig.WebUrl + "adpic/{0}/{1}";
+    }
+
     /// <summary>A fresh scene: empties the engine, forgets the game's Self singletons and static
     /// event handlers (a process keeps them from the last test), points persistentDataPath at a new
     /// temp folder, then GameStart.Load(). Returns the root "Scene".</summary>
