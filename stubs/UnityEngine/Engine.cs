@@ -297,12 +297,12 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour mb) { }
 
         // ---- the frame ----
-        static IEnumerable<Behaviour> Running()
+        static List<Behaviour> Running()
         {
             List<Behaviour> ret = new List<Behaviour>();
-            foreach (GameObject go in objects.ToArray())
+            foreach (GameObject go in objects)
                 if (go.activeInHierarchy)
-                    foreach (Component c in go.components.ToArray())
+                    foreach (Component c in go.components)
                     {
                         Behaviour b = c as Behaviour;
                         if (b != null && b.enabled && b.awoken && !b.destroyed) ret.Add(b);
@@ -310,9 +310,9 @@ namespace UnityEngine
             return ret;
         }
 
-        static void CallAll(string name)
+        static void CallAll(List<Behaviour> running, string name)
         {
-            foreach (Behaviour b in Running())
+            foreach (Behaviour b in running)
                 if (b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, name);
         }
 
@@ -327,25 +327,31 @@ namespace UnityEngine
                 if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
             // inside FixedUpdate, deltaTime is the fixed step, as in the engine
             Time.deltaTime = Time.fixedDeltaTime;
+            List<Behaviour> running = null;
+            List<Rigidbody> bodies = null;
             while (fixedTime + Time.fixedDeltaTime <= Time.time)
             {
                 fixedTime += Time.fixedDeltaTime;
-                CallAll("FixedUpdate");
-                foreach (GameObject go in objects.ToArray())
+                if (running == null)
                 {
-                    Rigidbody rb = go.GetComponent<Rigidbody>();
-                    if (rb != null && go.activeInHierarchy && !rb.isKinematic)
-                        rb.transform.position = rb.transform.position + rb.velocity * Time.fixedDeltaTime;
+                    running = Running();
+                    bodies = new List<Rigidbody>();
+                    foreach (GameObject go in objects)
+                        if (go.activeInHierarchy && go.GetComponent<Rigidbody>() != null) bodies.Add(go.GetComponent<Rigidbody>());
                 }
+                CallAll(running, "FixedUpdate");
+                foreach (Rigidbody rb in bodies)
+                    if (!rb.destroyed && rb.gameObject.activeInHierarchy && !rb.isKinematic)
+                        rb.transform.position = rb.transform.position + rb.velocity * Time.fixedDeltaTime;
             }
             Time.deltaTime = deltaTime;
-            CallAll("Update");
+            CallAll(Running(), "Update");
             foreach (KeyValuePair<float, Action> t in timers.ToArray())
                 if (t.Key <= Time.time) { timers.Remove(t); t.Value(); }
             RunCoroutines(false);
-            CallAll("LateUpdate");
+            CallAll(Running(), "LateUpdate");
             guiLabels.Clear();
-            CallAll("OnGUI");
+            CallAll(Running(), "OnGUI");
             shownGui = new List<string>(guiLabels);
             RunCoroutines(true);
             foreach (Object o in toDestroy.ToArray()) DestroyNow(o);
