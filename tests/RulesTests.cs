@@ -113,4 +113,126 @@ public class RulesTests
         h.Oper(2, PaiOper.OPER_HU, 28, 4);          // another's self-drawn win shows its tile
         Assert.Equal(2, h.GetDeskNoShow(28));
     }
+
+    [Fact]
+    public void J6_OwnDrawOffersKongHuAndTing()
+    {
+        using (NetPeer peer = Table(22, 22, 22, 24, 25, 26, 31, 32, 33, 34, 35, 38, 38))
+        {
+            peer.Send(4, 20, (byte)0, 0, (byte)22, 50);
+            Scene.Step(0.5f);
+            Assert.Equal("oper_agang pai_22 oper_guo oper_ting", Shown(Bar, "sprite "));
+            // ting: hovering 22 shows its waits 33 (one in hand) and 36 with the unseen counts
+            uiGameOper.Self.sm_Ting_click();
+            GameRun.Self.playerHandsPai.FindPai(22, 0).SendMessage("OnHover", true);
+            Assert.Equal("pai_33 \"3\" pai_36 \"4\"", Shown(Bar + "Ting", "sprite ", "label "));
+            Claim(peer, PaiOper.OPER_AGANG, 22);
+            Assert.Equal("pai_back pai_back pai_back pai_22", Shown("Scene/Table/Melds/0", "texture "));
+            Assert.Null(GameRun.Self.playerHandsPai.FindPai(22, 0));
+            // the replacement tile wins
+            peer.Send(4, 20, (byte)0, (int)PaiOper.OPER_AGANG, (byte)36, 49);
+            Scene.Step(1f);
+            Assert.Equal("oper_hu pai_36 oper_guo oper_ting", Shown(Bar, "sprite "));
+            uiGameOper.Self.sm_Oper_click(0);
+            Assert.Equal(Oper(PaiOper.OPER_HU, 36), peer.Recv());
+            Assert.Empty(Engine.Errors);
+        }
+    }
+
+    [Fact]
+    public void J8_ClaimsOnOthersTiles()
+    {
+        using (NetPeer peer = Table(23, 23, 26, 27, 28, 31, 32, 33, 37, 38, 41, 41, 41))
+        {
+            Draw(peer, 39, 41);
+            Discard(peer, 1, 41);
+            Assert.Equal("", Shown(Bar, "sprite "));                  // the missing suit: no peng
+            Discard(peer, 1, 23);
+            Assert.Equal("oper_peng pai_23 oper_guo", Shown(Bar, "sprite ")); // no hu with 41 41
+            Scene.Step(8f);
+            Assert.Equal(Oper(PaiOper.OPER_GUO, 0), peer.Recv());      // the countdown passes
+            Discard(peer, 2, 23);
+            Claim(peer, PaiOper.OPER_PENG, 23);
+            Assert.Equal("pai_23 pai_23 pai_23", Shown("Scene/Table/Melds/0", "texture "));
+            Assert.Null(GameRun.Self.playerHandsPai.FindPai(23, 0));
+            Assert.Equal("", Shown("Scene/Table/Discards/2", "texture "));
+            Click(peer, 41);
+            Draw(peer, 39, 41);
+            // waiting on 36 and 39: a 39 offers hu and peng; pass
+            Discard(peer, 3, 39);
+            Assert.Equal("oper_hu pai_39 oper_peng pai_39 oper_guo oper_ting", Shown(Bar, "sprite "));
+            uiGameOper.Self.sm_Guo_click();
+            Assert.Equal(Oper(PaiOper.OPER_GUO, 0), peer.Recv());
+            // another's bu gang on 36: rob the kong
+            peer.Send(4, 21, (byte)1, (byte)PaiOper.OPER_PENG, (byte)36, (byte)3);
+            peer.Send(4, 21, (byte)1, (byte)PaiOper.OPER_BGANG, (byte)36, (byte)0);
+            Scene.Step(0.5f);
+            Assert.Equal("oper_hu pai_36 oper_guo oper_ting", Shown(Bar, "sprite "));
+            uiGameOper.Self.sm_Oper_click(0);
+            Assert.Equal(Oper(PaiOper.OPER_HU, 36), peer.Recv());
+            Assert.Empty(Engine.Errors);
+        }
+    }
+
+    // a table in play: the own site 0 dealt 13 tiles (site 1 deals), the missing suit the 40s
+    static NetPeer Table(params byte[] hand)
+    {
+        NetPeer peer = new NetPeer();
+        peer.EnterRoom();
+        peer.SendDesk(0, 0);
+        List<object> deal = new List<object> { (byte)0, (byte)1, (byte)3, (byte)4, (byte)2, (byte)5, (byte)0, (byte)hand.Length };
+        deal.AddRange(hand.Select(b => (object)b));
+        peer.Send(4, 10, deal.ToArray());
+        Scene.Step(14f);
+        Assert.Equal("4 10 00", peer.Recv());
+        peer.Send(4, 15, (byte)0, (byte)3);
+        return peer;
+    }
+
+    const string Bar = "Scene/UI/Game/GameOper/";
+
+    // what the screen shows under a path: the sprite, texture or label of each visible object
+    static string Shown(string path, params string[] kinds)
+    {
+        List<string> ret = new List<string>();
+        foreach (string l in Engine.Dump(path).Split('\n'))
+            foreach (string k in kinds)
+                if (l.Contains(k)) ret.Add(l.Substring(l.IndexOf(k) + k.Length));
+        return string.Join(" ", ret);
+    }
+
+    // the bar's first option chosen, its 4_21 sent and echoed
+    static void Claim(NetPeer peer, PaiOper oper, byte val)
+    {
+        uiGameOper.Self.sm_Oper_click(0);
+        Assert.Equal(Oper(oper, val), peer.Recv());
+        peer.Send(4, 21, (byte)0, (byte)oper, val, (byte)0);
+        Scene.Step(0.5f);
+    }
+
+    // the own tile tapped, its 4_21 sent and echoed
+    static void Click(NetPeer peer, byte val)
+    {
+        GameRun.Self.playerHandsPai.FindPai(val, 0).SendMessage("OnClick");
+        Assert.Equal(Oper(PaiOper.OPER_CHUPAI, val), peer.Recv());
+        peer.Send(4, 21, (byte)0, (byte)PaiOper.OPER_CHUPAI, val, (byte)0);
+    }
+
+    static void Draw(NetPeer peer, byte val, byte discard)
+    {
+        peer.Send(4, 20, (byte)0, 0, val, 40);
+        Scene.Step(0.5f);
+        Click(peer, discard);
+    }
+
+    static void Discard(NetPeer peer, byte site, byte val)
+    {
+        peer.Send(4, 21, site, (byte)PaiOper.OPER_CHUPAI, val, (byte)0);
+        Scene.Step(0.5f);
+    }
+
+    static string Oper(PaiOper oper, byte pai)
+    {
+        return "4 21 " + NetPeer.Hex(new byte[] { 0, (byte)oper, pai, 0 });
+    }
 }
