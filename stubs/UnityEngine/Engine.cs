@@ -294,7 +294,6 @@ namespace UnityEngine
         {
             timers.Add(new KeyValuePair<float, Action>(Time.time + t, () => { if (!mb.destroyed) Call(mb, method); }));
         }
-        internal static void CancelInvoke(MonoBehaviour mb) { }
 
         // ---- the frame ----
         static List<Behaviour> Running()

@@ -15,9 +15,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeScale { get; set; } = 1;
-        static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-        public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
     }
 
     public static class Debug
@@ -47,15 +44,12 @@ namespace UnityEngine
             get { Directory.CreateDirectory(dataPath); return dataPath; }
             set { dataPath = value; }
         }
-        public static bool isMobilePlatform { get { return false; } }
         /// <summary>No renderer: writes a blank image of the screen's size, as a phone does, under persistentDataPath.</summary>
         public static void CaptureScreenshot(string filename)
         {
             string path = Path.IsPathRooted(filename) ? filename : Path.Combine(persistentDataPath, filename);
             File.WriteAllBytes(path, Texture2D.BlankPng(Screen.width, Screen.height));
         }
-        public static void Quit() { }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     public static class Screen
@@ -80,8 +74,6 @@ namespace UnityEngine
     {
         public float orthographicSize { get; set; } = 5;
         public bool orthographic { get; set; }
-        public float fieldOfView { get; set; } = 60;
-        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
     }
 
     public class Texture : Object
@@ -165,7 +157,6 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = Vector3.one;
-        public Vector3 center { get; set; }
     }
 
     public class Rigidbody : Component
@@ -181,15 +172,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool isPlaying { get; private set; }
         /// <summary>No sound device: prints what plays.</summary>
-        public void Play() { if (clip != null && !mute) { isPlaying = true; Console.WriteLine("sound " + clip.name); } }
-        public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { if (c != null && !mute) Console.WriteLine("sound " + c.name); }
+        public void PlayOneShot(AudioClip c) { if (c != null) Console.WriteLine("sound " + c.name); }
     }
 
     public class YieldInstruction

@@ -41,24 +41,6 @@ namespace UnityEngine
         }
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
         public static void Destroy(Object obj, float t) { Engine.DestroyLater(obj, t); }
-        public static void DontDestroyOnLoad(Object target) { }
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Engine.AllObjects())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is T) return (T)(object)c;
-            return null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> ret = new List<T>();
-            foreach (GameObject go in Engine.AllObjects())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is T) ret.Add((T)(object)c);
-            return ret.ToArray();
-        }
     }
 
     public enum SendMessageOptions
@@ -237,7 +219,6 @@ namespace UnityEngine
             }
         }
         internal bool awoken, started;
-        public bool isActiveAndEnabled { get { return isEnabled && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -258,8 +239,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }
         public void Invoke(string methodName, float time) { Engine.InvokeLater(this, methodName, time); }
-        public void CancelInvoke() { Engine.CancelInvoke(this); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -326,14 +305,12 @@ namespace UnityEngine
             get { return rotation.eulerAngles; }
             set { rotation = Quaternion.Euler(value); }
         }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
-        public void Translate(Vector3 v) { localPosition = localPosition + v; }
 
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
