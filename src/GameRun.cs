@@ -270,6 +270,10 @@ public class GameRun : MonoBehaviour
     /// </summary>
     private void MessageLogic_event_DecodeMsg_2_11(int ret, int opt, CurrRoomInfo roomInfo, string desc)
     {
+        if (ret == 1 && opt == 1)//进入房间, 镜头开场
+        {
+            G_CameraAni();
+        }
         if (ret == 1 && opt == 2)
         {
             uiMainOper.Self.Hide();

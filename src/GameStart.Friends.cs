@@ -99,6 +99,8 @@ public static partial class GameStart
             UISprite bg = Add<UISprite>(F + "/Radar/Marker" + i, "bg");
             bg.spriteName = "point";
             Set(m, "bg", bg);
+            // no nearby player known yet, as InitItem(null) leaves it
+            m.gameObject.SetActive(false);
         }
 
         // 购买道具

@@ -12,8 +12,6 @@ public static partial class GameStart
     {
         Add(null, "Wheel");
         UIGameZP zp = Add<UIGameZP>("Wheel", "XiaZhu");
-        // a player with 100k coins or more (the round would set it)
-        zp.top = 1;
         ZPXiaZhuFrm frm = zp.gameObject.AddComponent<ZPXiaZhuFrm>();
         frm.myUiGameZp = zp;
         Set(frm, "lbxiazhu", WheelLabel("Wheel/XiaZhu", "Total", 0, -180, ""));
@@ -74,7 +72,9 @@ public static partial class GameStart
         sp.height = 80;
         UIScrollBar scb = Add<UIScrollBar>("Wheel", "DragScale");
         scb.value = 0;
-        Set(box.AddComponent<DragRange>(), "scb", scb);
+        DragRange range = box.AddComponent<DragRange>();
+        Set(range, "scb", scb);
+        scb.onChange.Add(new EventDelegate(range.sm_ScaleVal));
     }
 
     static UILabel WheelLabel(string parent, string name, float x, float y, string text)

@@ -130,6 +130,7 @@ public class MessageLogic
         Time_Server = msg.ReadInt32();
         p.IsReConnect = msg.ReadByte() == 1;
         m_LoginState = 3;
+        uiBtnFunction.Self.Init();//支付图标随登录的玩家
     }
 
     //房间列表

@@ -18,4 +18,23 @@ public class UIGameZP : MonoBehaviour
     public int curCostMoney;
     // 0: 金币少于10万
     public int top;
+
+    void Start()
+    {
+        GetComponent<ZPXiaZhuFrm>().eventTimeOver += TimeOver;
+    }
+
+    void Update()
+    {
+        top = Desk.Players[0].m_Coin0 < 100000 ? 0 : 1;
+    }
+
+    // 下注结束: 本轮的注数, 总注数和额度存为上一轮的
+    void TimeOver(int val)
+    {
+        if (val != 0) return;
+        XiazhuCounts.CopyTo(XiazhuCountsOld, 0);
+        XiaZhuZongCountOld = XiaZhuZongCount;
+        XiazhuEduOld = XiazhuEdu;
+    }
 }

@@ -72,7 +72,7 @@ public class uiUserinfo : MonoBehaviour
         }
         nickArr[playerIndex].text = p.Nick;
         coinArr[playerIndex].text = p.m_Coin0.ToString();
-        readyArr[playerIndex].SetActive(p.State == 20);
+        readyArr[playerIndex].SetActive(p.State == 20 && !MessageLogic.IsInGameing);
     }
 
     public void ShowUserInfo(byte playerIndex)

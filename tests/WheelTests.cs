@@ -8,6 +8,7 @@ public class WheelTests
     static ZPXiaZhuFrm Load()
     {
         Scene.Load();
+        Desk.Players[0].m_Coin0 = 1000000;
         Engine.Step(0.02f);
         Engine.Errors.Clear();
         return GameStart.Find("Wheel/XiaZhu").GetComponent<ZPXiaZhuFrm>();
@@ -94,21 +95,33 @@ public class WheelTests
         Assert.True(Tipped("您的投注值已封顶"));
         frm.SetEdu(1);
         Assert.Equal("下注总额 1万 X 2 = 2万", T("Total"));
-        zp.top = 0;
+        // under 100k gold the cap tells so
+        Desk.Players[0].m_Coin0 = 99999;
+        Engine.Step(0.02f);
         frm.SetEdu(10);
         Assert.True(Tipped("您的金币少于10万，不能下注"));
-        // repeat against the old round: 5万 x 3
-        zp.top = 1;
-        zp.XiazhuEduOld = 5;
-        zp.XiaZhuZongCountOld = 3;
-        zp.XiazhuCountsOld = new[] { 0, 2, 0, 0, 0, 0, 1 };
-        frm.SetValues(140000, 1000000);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void RepeatBetsTheLastRoundOnceItsCountdownEnds()
+    {
+        ZPXiaZhuFrm frm = Load();
+        frm.Setlbtimereduce(10, 5, 1000000, 1000000);
+        frm.SetEdu(5);
+        for (int i = 0; i < 5; i++) frm.XiazhuCount1();
+        frm.XiazhuCount6();
+        Scene.Step(16f, 10);
+        // round 2: its own bets, then repeat against the balance
+        frm.Setlbtimereduce(10, 5, 290000, 1000000);
+        frm.SetEdu(1);
+        frm.XiazhuCount0();
         frm.XiaZhuRepeat();
         Assert.Equal("0", T("Bet1"));
         Assert.True(Tipped("您的金币余额不足"));
-        frm.SetValues(150000, 1000000);
+        frm.SetValues(300000, 1000000);
         frm.XiaZhuRepeat();
-        Assert.Equal("2|1|下注总额 5万 X 3 = 15万|0", T("Bet1") + "|" + T("Bet6") + "|" + T("Total") + "|" + T("MyInfo/Money"));
+        Assert.Equal("0|5|1|下注总额 5万 X 6 = 30万|0", T("Bet0") + "|" + T("Bet1") + "|" + T("Bet6") + "|" + T("Total") + "|" + T("MyInfo/Money"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -131,7 +144,6 @@ public class WheelTests
         Engine.Step(0.02f);
         Assert.Equal(new Vector3(280, -200, 0), box.localPosition);
         GameStart.Find("Wheel/DragScale").GetComponent<UIScrollBar>().value = 1;
-        box.GetComponent<DragRange>().sm_ScaleVal();
         Engine.Step(0.02f);
         Assert.Equal(new Vector3(80, 0, 0), box.localPosition);
         Assert.Equal(480, box.GetComponent<UISprite>().width);

@@ -59,6 +59,12 @@ public class UIWidget : UIRect
     {
         get { return enabled && alpha > 0f; }
     }
+
+    // for the dump: the colour when it is not white
+    protected string ColorInfo()
+    {
+        return mColor == Color.white ? "" : " color " + mColor;
+    }
 }
 
 public class UILabel : UIWidget
@@ -153,7 +159,7 @@ public class UILabel : UIWidget
     public override string DumpInfo()
     {
         if (!isShown) return null;
-        return "label \"" + mText + "\"";
+        return "label \"" + mText + "\"" + ColorInfo();
     }
 }
 
@@ -175,7 +181,7 @@ public class UISprite : UIBasicSprite
     public override string DumpInfo()
     {
         if (!isShown) return null;
-        return "sprite " + mSpriteName;
+        return "sprite " + mSpriteName + ColorInfo();
     }
 }
 
@@ -201,8 +207,7 @@ public class UITexture : UIBasicSprite
     public override string DumpInfo()
     {
         if (!isShown) return null;
-        if (mTexture == null) return "texture none";
-        return "texture " + mTexture.name;
+        return "texture " + (mTexture == null ? "none" : mTexture.name) + ColorInfo();
     }
 }
 
@@ -235,10 +240,19 @@ public class UIProgressBar : MonoBehaviour
     [SerializeField]
     float mValue = 1f;
 
+    // run when the value changes
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
     public float value
     {
         get { return mValue; }
-        set { mValue = Mathf.Clamp01(value); }
+        set
+        {
+            float v = Mathf.Clamp01(value);
+            if (v == mValue) return;
+            mValue = v;
+            EventDelegate.Execute(onChange);
+        }
     }
 }
 
