@@ -12,7 +12,7 @@
  *   Table/Majiang         the tile prefab, inactive: Majiang, child "mj"; prefPai of the five above
  *   Table/Msg             GameMsg
  *   Table/Dice            CtrSaizi
- *   Table/Seat            CtrDeskSeat: Light0..3 (TweenColor), Zi0..3, Zhuang0..3 (seat i's side of the
+ *   Table/Seat            CtrDeskSeat: Light0..3 (TweenColor on a Renderer), Zi0..3, Zhuang0..3 (seat i's side of the
  *                         centre), Num0..1 (Renderer, the tiles-left digits)
  *   Table/Camera          Camera, CameraAni, InputAccVal
  *   Table/Sweep           ClearDesk: Push0..3 (Rigidbody)
@@ -59,6 +59,8 @@ public static partial class GameStart
         {
             Vector3 side = Quaternion.Euler(0, -90 * i, 0) * new Vector3(0, 0, -0.6f);
             lights[i] = Add<TweenColor>("Table/Seat", "Light" + i);
+            // the lamp the tween colours
+            lights[i].gameObject.AddComponent<Renderer>().material.mainTexture = new Texture2D(1, 1) { name = "seat_light" };
             lights[i].transform.localPosition = side;
             lights[i].to = new Color32(255, 253, 98, 255);
             lights[i].enabled = false;

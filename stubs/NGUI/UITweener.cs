@@ -289,10 +289,15 @@ public class TweenColor : UITweener
         }
     }
 
+    // a widget's colour, else a renderer's material colour
     Color value
     {
-        get { return widget != null ? widget.color : Color.white; }
-        set { if (widget != null) widget.color = value; }
+        get { return widget != null ? widget.color : GetComponent<Renderer>() != null ? GetComponent<Renderer>().material.color : Color.white; }
+        set
+        {
+            if (widget != null) widget.color = value;
+            else if (GetComponent<Renderer>() != null) GetComponent<Renderer>().material.color = value;
+        }
     }
 
     protected override void OnUpdate(float factor, bool isFinished)

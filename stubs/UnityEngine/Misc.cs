@@ -145,7 +145,10 @@ namespace UnityEngine
         public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
         public override string DumpInfo()
         {
-            return enabled && mat != null && mat.mainTexture != null ? "texture " + mat.mainTexture.name : null;
+            if (!enabled || mat == null || mat.mainTexture == null) return null;
+            Vector2 offset = mat.GetTextureOffset("_MainTex");
+            return "texture " + mat.mainTexture.name + (mat.color == Color.white ? "" : " color " + mat.color)
+                + (offset.x == 0 && offset.y == 0 ? "" : " offset " + offset);
         }
     }
 
