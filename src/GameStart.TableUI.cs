@@ -175,9 +175,10 @@ public static partial class GameStart
         string[] texts = { "返回", "3D", "截图", "分享", "战绩" };
         for (int i = 0; i < names.Length; i++)
             TableLabel("UI/Game/BtnFunction/Menu/Other", names[i], 0, -40 * i, texts[i]);
-        Set(fun, "lb3dAni", Find("UI/Game/BtnFunction/Menu/Other/3D").gameObject);
+        UILabel lb3d = Find("UI/Game/BtnFunction/Menu/Other/3D").GetComponent<UILabel>();
+        Set(fun, "lb3dAni", lb3d.gameObject);
         // 3D 开着: the colour sm_3d_click gives it while on
-        Find("UI/Game/BtnFunction/Menu/Other/3D").GetComponent<UILabel>().color = new Color32(255, 253, 98, 255);
+        lb3d.color = new Color32(255, 253, 98, 255);
         Set(fun, "imgPay", TableSprite("UI/Game/BtnFunction/Menu/Other", "Pay", 0, -200, "pay_2"));
         Set(fun, "txtCurrShow", TableLabel("UI/Game/BtnFunction/Menu", "Dijin", -150, 0, ""));
         Add("UI/Game/BtnFunction/Menu", "DijinEnd").transform.localPosition = new Vector3(-150, 0, 0);

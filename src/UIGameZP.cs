@@ -17,16 +17,14 @@ public class UIGameZP : MonoBehaviour
     // 本轮下注金额 (万)
     public int curCostMoney;
     // 0: 金币少于10万
-    public int top;
+    public int top
+    {
+        get { return Desk.Players[0].m_Coin0 < 100000 ? 0 : 1; }
+    }
 
     void Start()
     {
         GetComponent<ZPXiaZhuFrm>().eventTimeOver += TimeOver;
-    }
-
-    void Update()
-    {
-        top = Desk.Players[0].m_Coin0 < 100000 ? 0 : 1;
     }
 
     // 下注结束: 本轮的注数, 总注数和额度存为上一轮的

@@ -97,7 +97,6 @@ public class WheelTests
         Assert.Equal("下注总额 1万 X 2 = 2万", T("Total"));
         // under 100k gold the cap tells so
         Desk.Players[0].m_Coin0 = 99999;
-        Engine.Step(0.02f);
         frm.SetEdu(10);
         Assert.True(Tipped("您的金币少于10万，不能下注"));
         Assert.Empty(Engine.Errors);

@@ -289,14 +289,25 @@ public class TweenColor : UITweener
         }
     }
 
+    Renderer mRenderer;
+
+    Renderer ren
+    {
+        get
+        {
+            if (mRenderer == null) mRenderer = GetComponent<Renderer>();
+            return mRenderer;
+        }
+    }
+
     // a widget's colour, else a renderer's material colour
     Color value
     {
-        get { return widget != null ? widget.color : GetComponent<Renderer>() != null ? GetComponent<Renderer>().material.color : Color.white; }
+        get { return widget != null ? widget.color : ren != null ? ren.material.color : Color.white; }
         set
         {
             if (widget != null) widget.color = value;
-            else if (GetComponent<Renderer>() != null) GetComponent<Renderer>().material.color = value;
+            else if (ren != null) ren.material.color = value;
         }
     }
 
