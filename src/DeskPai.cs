@@ -202,7 +202,7 @@ using System.Collections.Generic;
                 }
                 else if (sizeDir == 3)
                 {
-                    dirBasePos = 54;
+                    dirBasePos = 80;
                 }
                 oferbasepos = 13 - faPaiSite;
             }

@@ -19,6 +19,11 @@ public class GameMsg:MonoBehaviour {
 		MessageLogic.event_MessageArrivaled += DealGameMsg;
 	}
 
+	void OnDestroy()
+	{
+		MessageLogic.event_MessageArrivaled -= DealGameMsg;
+	}
+
 	//处理麻将游戏的消息
 	private void DealGameMsg(MessageDate msg)
 	{

@@ -20,6 +20,7 @@ public class InfoTip : MonoBehaviour {
     private UITexture[] txgiftrec;
     [SerializeField]
     private UILabel[] lbgiftrec;
+    private int headuid;
 
     public void Showinfo(MyFriendStore val,System.Collections.Generic.List<giftrec> giftval)
     {
@@ -31,6 +32,7 @@ public class InfoTip : MonoBehaviour {
             lbcoin.text = val.coin.ToString();
             lbsign.text = val.sign;
             txhead.mainTexture = ResHelper.Self.GetHeadImg(val.head);
+            headuid = int.Parse(val.uid);
             if (val.newhead != string.Empty && val.newhead != "null")
             {
                 GameWWW.GetHeadImg(val.newhead, int.Parse(val.uid), new GetImgCallBack(cb_loadHead));
@@ -77,6 +79,7 @@ public class InfoTip : MonoBehaviour {
             lbcoin.text = val.coin.ToString();
             lbsign.text = val.sign;
             txhead.mainTexture = ResHelper.Self.GetHeadImg(val.head);
+            headuid = int.Parse(val.uid);
             if (val.newhead != string.Empty && val.newhead != "null")
             {
                 GameWWW.GetHeadImg(val.newhead, int.Parse(val.uid), new GetImgCallBack(cb_loadHead));
@@ -115,7 +118,7 @@ public class InfoTip : MonoBehaviour {
 
     void cb_loadHead(int ret, Texture2D Tex, object uid)
     {
-        if (ret == 0)
+        if (ret == 0 && (int)uid == headuid)
         {
             this.txhead.mainTexture = Tex;
         }

@@ -207,7 +207,7 @@ public class LeiDaUp : MonoBehaviour {
         this.nomoney.SetActive(false);
     }
 
-    int GetDistanceByzoom(int val)
+    float GetDistanceByzoom(int val)
     {
         val = val + 1;
         float atempl = 0.6256f;
@@ -229,6 +229,6 @@ public class LeiDaUp : MonoBehaviour {
             atempl = 15.64f;
         }
 
-        return (int)atempl;
+        return atempl;
     }
 }

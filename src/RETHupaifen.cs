@@ -75,12 +75,12 @@ using System.Collections.Generic;
             {
                 if (huname == GameString.cnString.Hu_QingYiSe)
                 {
-                    fanshu = 9;
+                    fanshu = (byte)(fanshu + 3);
                     huname = GameString.cnString.Hu_QP;
                 }
                 else
                 {
-                    fanshu = 3;
+                    fanshu = (byte)(fanshu + 3);
                     huname = GameString.cnString.Hu_PengPengHu;
                 }
             }

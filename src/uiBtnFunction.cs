@@ -240,7 +240,7 @@ public class uiBtnFunction : MonoBehaviour
         using (AndroidJavaClass jc = new AndroidJavaClass(HallConfig.packageName))
         {
             IntPtr ptr = jc.GetRawClass();
-            if (ptr.ToInt32() == 0)
+            if (ptr == IntPtr.Zero)
             {
                 return null;
             }
@@ -281,6 +281,7 @@ public class uiBtnFunction : MonoBehaviour
         transOther.SetActive(false);
         isOnclick = true;
         shotName = GameConfig.GameName + ".png";
+        System.IO.File.Delete(Application.persistentDataPath + "/" + shotName);
         Application.CaptureScreenshot(shotName);
         
         yield return new WaitForEndOfFrame();
@@ -306,7 +307,7 @@ public class uiBtnFunction : MonoBehaviour
         using (AndroidJavaClass jc = new AndroidJavaClass(HallConfig.packageName))
         {
             IntPtr ptr = jc.GetRawClass();
-            if (ptr.ToInt32() == 0)
+            if (ptr == IntPtr.Zero)
             {
                 yield break;
             }

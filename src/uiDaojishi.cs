@@ -73,7 +73,7 @@ public class uiDaojishi : MonoBehaviour
 
     public void ShowOperAddTime(float tm)
     {
-        if (!flgAni)
+        if (flgAni)
         {
             expAniTime += tm;
         }

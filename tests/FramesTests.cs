@@ -110,6 +110,12 @@ public class FramesTests
             Assert.True(Shown("UI/Game/MainOper/UnAuto") && !Shown("UI/Game/MainOper/Begin"));
             uiMainOper.Self.sm_UnAuto_Click();
             Assert.False(Shown("UI/Game/MainOper"));
+            // time added to a running countdown moves its end
+            uiDaojishi.Self.ShowOper(0, 2f);
+            Scene.Step(1f);
+            uiDaojishi.Self.ShowOperAddTime(2f);
+            Scene.Step(1.5f);
+            Assert.True(Shown("UI/Game/Daojishi"));
             Assert.Empty(Engine.Errors);
         }
     }

@@ -256,7 +256,7 @@ public class FriendsTests
         LeiDaUp up = Comp<LeiDaUp>("LeiDaUp");
         up.Show(1);
         Assert.Equal(string.Format(S.strLeiDaUp2, 1, 2), Lbl("LeiDaUp/Page1/lbV"));
-        Assert.Equal("1km 3km", Lbl("LeiDaUp/Page1/lbL") + " " + Lbl("LeiDaUp/Page1/lbL1"));
+        Assert.Equal("1.564km 3.128km", Lbl("LeiDaUp/Page1/lbL") + " " + Lbl("LeiDaUp/Page1/lbL1"));
         up.Show(2);
         Assert.Equal("15" + ConstString.coinScale[4] + ConstString.CoinName[0], Lbl("LeiDaUp/Page2/lbcoin"));
         Player me = Desk.Players[0];

@@ -275,6 +275,11 @@ public class NetTests
             Assert.DoesNotContain("Huang", Engine.Dump());
             peer.Send(4, 51);
             Assert.Contains("Huang", Engine.Dump());
+            // the table's handler goes with its object
+            UnityEngine.Object.Destroy(GameMsg.Self.gameObject);
+            Scene.Step(0.1f);
+            peer.Send(4, 15, (byte)3, (byte)1);
+            Assert.Equal(new byte[] { 0, 0, 3, 0 }, GameRun.Self.currDeskData.DingQueArr);
             Assert.Empty(Engine.Errors);
         }
     }

@@ -135,6 +135,13 @@ public class RulesTests
             Assert.Equal("oper_hu pai_36 oper_guo oper_ting", Shown(Bar, "sprite "));
             uiGameOper.Self.sm_Oper_click(0);
             Assert.Equal(Oper(PaiOper.OPER_HU, 36), peer.Recv());
+            // the next hand's pung in the kong's place shows its faces
+            peer.Send(4, 10, Deal(22, 22, 23, 24, 25, 26, 31, 32, 33, 34, 35, 38, 38));
+            Scene.Step(14f);
+            Discard(peer, 2, 22);
+            peer.Send(4, 21, (byte)0, (byte)PaiOper.OPER_PENG, (byte)22, (byte)0);
+            Scene.Step(0.5f);
+            Assert.Equal("pai_22 pai_22 pai_22", Shown("Scene/Table/Melds/0", "texture "));
             Assert.Empty(Engine.Errors);
         }
     }
@@ -180,13 +187,19 @@ public class RulesTests
         NetPeer peer = new NetPeer();
         peer.EnterRoom();
         peer.SendDesk(0, 0);
-        List<object> deal = new List<object> { (byte)0, (byte)1, (byte)3, (byte)4, (byte)2, (byte)5, (byte)0, (byte)hand.Length };
-        deal.AddRange(hand.Select(b => (object)b));
-        peer.Send(4, 10, deal.ToArray());
+        peer.Send(4, 10, Deal(hand));
         Scene.Step(14f);
         Assert.Equal("4 10 00", peer.Recv());
         peer.Send(4, 15, (byte)0, (byte)3);
         return peer;
+    }
+
+    // a 4_10 dealing the own site 0 the hand (site 1 deals)
+    static object[] Deal(params byte[] hand)
+    {
+        List<object> deal = new List<object> { (byte)0, (byte)1, (byte)3, (byte)4, (byte)2, (byte)5, (byte)0, (byte)hand.Length };
+        deal.AddRange(hand.Select(b => (object)b));
+        return deal.ToArray();
     }
 
     const string Bar = "Scene/UI/Game/GameOper/";

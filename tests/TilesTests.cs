@@ -108,6 +108,8 @@ public class TilesTests : System.IDisposable
         using (NetPeer peer = Desk0())
         {
             Deal(peer, 1, deal13);
+            // the dealer at index 1 throws a 3: the wall breaks on side 3
+            Assert.Equal(new[] { 28, 21, 0, 6 }, Enumerable.Range(0, 4).Select(i => Shown("Table/Wall/" + i)));
             peer.Send(4, 11, (byte)4, (byte)0, (byte)0, (byte)0);
             Scene.Step(15.5f, 10);
             Assert.Equal("4 11 05-15-16-17", Next(peer, "4 11"));
@@ -197,11 +199,13 @@ public class TilesTests : System.IDisposable
     [Fact]
     public void CameraFitsTheScreenParksSweepsShakesAndLooks()
     {
-        using (NetPeer peer = Desk0())
+        using (NetPeer peer = new NetPeer())
         {
             Transform ui = GameStart.Find("UI/Camera"), cam = GameStart.Find("Table/Camera");
             Assert.Equal((new Vector3(0, 1.55f, -5), 1.3f), (ui.localPosition, ui.GetComponent<Camera>().orthographicSize));
             Assert.Equal(new Vector3(0, 9.5f, -15), cam.localPosition);
+            peer.EnterRoom();       // the room entry sweeps the camera home
+            peer.SendDesk(0, 0);
             CameraAni ani = cam.GetComponent<CameraAni>();
             Vector3 home = new Vector3(0, 11.2f, -9.9f);
             ani.Begin();
