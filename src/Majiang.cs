@@ -1,7 +1,8 @@
 /*
  * One tile: the prefab "Majiang" with its body, the child "mj", whose renderer shows the face or
  * the back. A hidden tile is an inactive object and lies face down when shown again, until a value
- * is set (unless it is turned round) or it is turned up. Taps and hovers reach eventPai only while EventsEnable is on.
+ * is set (unless it is turned round) or it is turned up. Taps and hovers reach eventPai only while
+ * EventsEnable is on.
  */
 using UnityEngine;
 using System.Collections;
