@@ -99,11 +99,14 @@ public class SettleTests
             Assert.Equal(55, new[] { 0, 1, 2, 3 }.Sum(w => Faces("Table/Wall/" + w).Count(x => x.StartsWith("pai_3"))));
             // a reveal of fewer seats: site 3's hand and site 1's kong; site 2 keeps its faces and its pung
             peer.Send(4, 21, Bytes(2, P, 25, 0));
+            Scene.Step(1f);
+            string[] west = Faces("Table/Hands/2");   // the pung hid two tiles at random
             peer.Send(4, 49, Join(Bytes(1, 3, 10, 28, 10, 55), Enumerable.Repeat((object)(byte)31, 55).ToArray(), Bytes(1, 1, 1, 29)));
             Scene.Step(2f);
             Assert.Equal(Enumerable.Repeat("pai_29", 4), Faces("Table/Melds/1"));
             Assert.Equal(Enumerable.Repeat("pai_25", 3), Faces("Table/Melds/2"));
-            Assert.Equal((10, 8), (Faces("Table/Hands/3").Count(x => x == "pai_28"), Faces("Table/Hands/2").Count(x => x == "pai_22")));
+            Assert.Equal(10, Faces("Table/Hands/3").Count(x => x == "pai_28"));
+            Assert.Equal(west, Faces("Table/Hands/2"));
             Assert.Empty(Engine.Errors);
         }
     }
