@@ -314,7 +314,7 @@ public class CpgPai : PaiArr {
         for (int playerIndex = 0; playerIndex < 4; playerIndex++)
         {
             int k = 0;
-            for (int i = 0; PlayeragangPai[playerIndex] != null && i < currOper[playerIndex].Count && k < PlayeragangPai[playerIndex].Count; i++)
+            for (int i = 0; i < currOper[playerIndex].Count && k < PlayeragangPai[playerIndex].Count; i++)
             {
                 if (currOper[playerIndex][i].Oper != PaiOper.OPER_AGANG)
                     continue;

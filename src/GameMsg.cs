@@ -328,7 +328,7 @@ public class GameMsg:MonoBehaviour {
 	private void DealMsg_4_49(MessageDate msg)
 	{
 		byte otherhunum = msg.ReadByte();
-		List<byte>[] otherHuMusters = new List<byte>[4];
+		List<byte>[] otherHuMusters = { new List<byte>(), new List<byte>(), new List<byte>(), new List<byte>() };
 		for(byte i=0;i<otherhunum;i++)
 		{
 			byte siteid = Desk.GetPlayerIndexBySiteId(msg.ReadByte());
@@ -358,7 +358,7 @@ public class GameMsg:MonoBehaviour {
 		}
 		//杠牌
 		byte gangcardcount = msg.ReadByte();
-		List<byte>[] gangcardheap = new List<byte>[4];
+		List<byte>[] gangcardheap = { new List<byte>(), new List<byte>(), new List<byte>(), new List<byte>() };
 		for(byte i=0;i<gangcardcount;i++)
 		{
 			byte tempseatid = msg.ReadByte();

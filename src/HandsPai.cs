@@ -772,12 +772,11 @@ public class HandsPai : PaiArr
         for (byte p = 1; p < 4; p++)
         {
             // Seats 1 to 3 only. Values go to visible slots 1 to 13 in order until that seat's
-            // list runs out (a seat without a list keeps its values), and slot 0 and PlayerHandpai[0]
-            // are never used.
+            // list runs out, and slot 0 and PlayerHandpai[0] are never used.
             int icout = 0;
             for (int n = 1; n < cnPaiNum; n++)
             {
-                if (AllPai[p][n].Visible && PlayerHandpai[p] != null && icout < PlayerHandpai[p].Count)
+                if (AllPai[p][n].Visible && icout < PlayerHandpai[p].Count)
                 {
                     AllPai[p][n].PaiVal = PlayerHandpai[p][icout++];
                 }

@@ -35,7 +35,7 @@ public class InfoTip : MonoBehaviour {
             headuid = int.Parse(val.uid);
             if (val.newhead != string.Empty && val.newhead != "null")
             {
-                GameWWW.GetHeadImg(val.newhead, int.Parse(val.uid), new GetImgCallBack(cb_loadHead));
+                GameWWW.GetHeadImg(val.newhead, headuid, new GetImgCallBack(cb_loadHead));
             }
 
             if (val.level != "0")
@@ -82,7 +82,7 @@ public class InfoTip : MonoBehaviour {
             headuid = int.Parse(val.uid);
             if (val.newhead != string.Empty && val.newhead != "null")
             {
-                GameWWW.GetHeadImg(val.newhead, int.Parse(val.uid), new GetImgCallBack(cb_loadHead));
+                GameWWW.GetHeadImg(val.newhead, headuid, new GetImgCallBack(cb_loadHead));
             }
 
             if (val.viplv != "0")

@@ -73,14 +73,13 @@ using System.Collections.Generic;
             }
             if ((hutype0 & HFO_PPH) > 0)
             {
+                fanshu = (byte)(fanshu + 3);
                 if (huname == GameString.cnString.Hu_QingYiSe)
                 {
-                    fanshu = (byte)(fanshu + 3);
                     huname = GameString.cnString.Hu_QP;
                 }
                 else
                 {
-                    fanshu = (byte)(fanshu + 3);
                     huname = GameString.cnString.Hu_PengPengHu;
                 }
             }
