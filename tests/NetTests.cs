@@ -179,7 +179,7 @@ public class NetTests
     static bool Shown(string path) { return GameStart.Find(path).gameObject.activeInHierarchy; }
 
     [Fact]
-    public void J1_EnterRoomSitAndReady()
+    public void EnterRoomSitAndReady()
     {
         using (NetPeer peer = new NetPeer())
         {
@@ -212,7 +212,7 @@ public class NetTests
     }
 
     [Fact]
-    public void J14_LeaveTheDeskOrTheRoom()
+    public void LeaveTheDeskOrTheRoom()
     {
         using (NetPeer peer = new NetPeer())
         {
@@ -242,7 +242,7 @@ public class NetTests
     }
 
     [Fact]
-    public void J15_PropsBetweenSeats()
+    public void PropsBetweenSeats()
     {
         using (NetPeer peer = new NetPeer())
         {

@@ -115,7 +115,7 @@ public class RulesTests
     }
 
     [Fact]
-    public void J6_OwnDrawOffersKongHuAndTing()
+    public void OwnDrawOffersKongHuAndTing()
     {
         using (NetPeer peer = Table(22, 22, 22, 24, 25, 26, 31, 32, 33, 34, 35, 38, 38))
         {
@@ -147,7 +147,7 @@ public class RulesTests
     }
 
     [Fact]
-    public void J8_ClaimsOnOthersTiles()
+    public void ClaimsOnOthersTiles()
     {
         using (NetPeer peer = Table(23, 23, 26, 27, 28, 31, 32, 33, 37, 38, 41, 41, 41))
         {

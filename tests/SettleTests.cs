@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Win, reveal, settlement, reconnect (J9-J11, J13) through the server's messages; J21.
+// Win, reveal, settlement, reconnect through the server's messages; the hand's name and fan.
 [Collection("scene")]
 public class SettleTests
 {
@@ -56,7 +56,7 @@ public class SettleTests
             .Select(t => t.Find("mj").GetComponent<Renderer>().material.mainTexture.name).ToArray();
     }
 
-    // J9: seat 1 draws itself a 平胡; popups (fan 1 + gangs + piao 1) x base 10 x wealth 2
+    // seat 1 draws itself a 平胡; popups (fan 1 + gangs + piao 1) x base 10 x wealth 2
     [Fact]
     public void WinLaysTheHandDownAndShowsTheScores()
     {
@@ -78,7 +78,7 @@ public class SettleTests
         }
     }
 
-    // J10: all four seats' hands, the wall left and seat 1's concealed kong
+    // all four seats' hands, the wall left and seat 1's concealed kong
     [Fact]
     public void RevealShowsHandsWallAndConcealedKongs()
     {
@@ -111,7 +111,7 @@ public class SettleTests
         }
     }
 
-    // J11: own 清碰 on site 2's discard, seat 1's self-drawn 平胡; site 2 a flower pig, site 3 not ting
+    // own 清碰 on site 2's discard, seat 1's self-drawn 平胡; site 2 a flower pig, site 3 not ting
     [Fact]
     public void SettlementShowsRowsThenAsksForTheNextHandAndThePayHint()
     {
@@ -156,7 +156,7 @@ public class SettleTests
         GameConfig.URL_Daytask = oldUrl;
     }
 
-    // J13: own turn (waitfor 1), own pung of 33, seat 1's concealed kong, seat 2 won on 24 and deals; then waitfor 2 passes
+    // own turn (waitfor 1), own pung of 33, seat 1's concealed kong, seat 2 won on 24 and deals; then waitfor 2 passes
     [Fact]
     public void ReconnectRebuildsTheTable()
     {
@@ -187,7 +187,7 @@ public class SettleTests
         }
     }
 
-    // J21: the hand's name, fan and way from the server's flags, while the table runs
+    // the hand's name, fan and way from the server's flags, while the table runs
     [Fact]
     public void HuNameAndFanFromTheFlags()
     {

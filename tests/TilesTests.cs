@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The tiles on the table (J2-J7, J12, J18, J19), from the start through the game server's messages.
+// The tiles on the table, from the start through the game server's messages.
 [Collection("scene")]
 public class TilesTests : System.IDisposable
 {
