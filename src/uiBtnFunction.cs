@@ -149,7 +149,7 @@ public class uiBtnFunction : MonoBehaviour
         velnetraTalkingData.Self.SetUserEvent(UserWant.Game, Desk.Players[0], null, "Game click_LeaveGame");
         if (MessageLogic.IsInGameing == true)
         {
-            UIManage.Self.GetFrm<UIFrmGirlTips>().Show((byte)2, ConstString.Constring.strNoLeave, 1);
+            UIManage.Self.GetFrm<UIFrmGirlTips>().Show(2, ConstString.Constring.strNoLeave, 1);
             Hide();
         }
         else

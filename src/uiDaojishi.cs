@@ -124,13 +124,13 @@ public class uiDaojishi : MonoBehaviour
 						{
 							if(Desk.DeskType == 0)
 							{
-								MessageLogic.SendMsg_3_1((byte)2,0,0);
+								MessageLogic.SendMsg_3_1(2,0,0);
 							}
 							else if(Desk.DeskType == 1)
 							{
 								if(Desk.Owner != Desk.Players[0].Uid)
 								{
-									MessageLogic.SendMsg_3_1((byte)2,0,0);
+									MessageLogic.SendMsg_3_1(2,0,0);
 								}
 							}
 						}
