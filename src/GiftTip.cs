@@ -40,10 +40,8 @@ public class GiftTip : MonoBehaviour {
             if (ret == 1)
             {
                 OperWWW.Self.giftOper(3, string.Empty, 0);
-                SrcItemConfig xx = GameConfig.SrcItemList;
-                ItemSrc item = xx.GetSrcItemById(newcount);
-                string tempstr = string.Format(ConstString.Constring.strShouLiwu, item.SrcDesc2);
-                UIManage.Self.ShowAllSuccesTips(tempstr, 5);
+                ItemSrc item = GameConfig.SrcItemList.GetSrcItemById(newcount);
+                UIManage.Self.ShowAllSuccesTips(string.Format(ConstString.Constring.strShouLiwu, item.SrcDesc2), 5);
                 this.close();
             }
             else
@@ -98,8 +96,7 @@ public class GiftTip : MonoBehaviour {
                 }
             }
             lbtime.text = OperWWW.Self.showTimestr(val.sendt, 0);
-            SrcItemConfig ic = GameConfig.SrcItemList;
-            ItemSrc _item = ic.GetSrcItemById(int.Parse(val.toolid));
+            ItemSrc _item = GameConfig.SrcItemList.GetSrcItemById(int.Parse(val.toolid));
 
             icoimg.mainTexture = _item.GetItemIco();
             lbdesc.text = _item.SrcDesc2;

@@ -48,8 +48,7 @@ public class InfoTip : MonoBehaviour {
                 this.spvipnum.gameObject.SetActive(false);
             }
 
-            int cc = GameSDK.GetVipLevelByCoin6(val.MemLv);
-            spmenlv.spriteName = "lv"+(cc+1).ToString();
+            spmenlv.spriteName = "lv"+(GameSDK.GetVipLevelByCoin6(val.MemLv)+1).ToString();
 
             SrcItemConfig xx = GameConfig.SrcItemList;
             foreach (UITexture tt in txgiftrec) tt.gameObject.SetActive(false);
@@ -95,8 +94,7 @@ public class InfoTip : MonoBehaviour {
                 this.spvipnum.gameObject.SetActive(false);
             }
 
-            int cc = GameSDK.GetVipLevelByCoin6(val.MemLv);
-            spmenlv.spriteName = "lv" + (cc + 1).ToString();
+            spmenlv.spriteName = "lv" + (GameSDK.GetVipLevelByCoin6(val.MemLv) + 1).ToString();
 
             SrcItemConfig xx = GameConfig.SrcItemList;
             foreach (UITexture tt in txgiftrec) tt.gameObject.SetActive(false);

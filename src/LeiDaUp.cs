@@ -165,8 +165,7 @@ public class LeiDaUp : MonoBehaviour {
 
     public void sm_click_btn1()
     {       
-        int temp = GameSDK.GetVipLevelByCoin6(Desk.Players[0].m_Coin6);
-        if (temp < LeiDaStore.MyLeidaInfo.uplevel.vip)
+        if (GameSDK.GetVipLevelByCoin6(Desk.Players[0].m_Coin6) < LeiDaStore.MyLeidaInfo.uplevel.vip)
         {
             UIManage.Self.ShowAllSuccesTips(ConstString.Constring.strHuiYuan + ConstString.Constring.strMenRank + ConstString.Constring.strWeiDaDao,5);
             return;
