@@ -33,14 +33,14 @@ public class GiftTip : MonoBehaviour {
         OperWWW.Self.event_mygiftoper += Self_event_mygiftoper;
     }
 
-    void Self_event_mygiftoper(int eventid, int ret, string desc, int newcount)
+    void Self_event_mygiftoper(int eventid, int ret, string desc, int toolid)
     {
         if (eventid == 4)
         {
             if (ret == 1)
             {
                 OperWWW.Self.giftOper(3, string.Empty, 0);
-                ItemSrc item = GameConfig.SrcItemList.GetSrcItemById(newcount);
+                ItemSrc item = GameConfig.SrcItemList.GetSrcItemById(toolid);
                 UIManage.Self.ShowAllSuccesTips(string.Format(ConstString.Constring.strShouLiwu, item.SrcDesc2), 5);
                 this.close();
             }

@@ -50,7 +50,7 @@ public class InfoTip : MonoBehaviour {
 
             spmenlv.spriteName = "lv"+(GameSDK.GetVipLevelByCoin6(val.MemLv)+1).ToString();
 
-            SrcItemConfig xx = GameConfig.SrcItemList;
+            SrcItemConfig itemConfig = GameConfig.SrcItemList;
             foreach (UITexture tt in txgiftrec) tt.gameObject.SetActive(false);
             for (int i = 0; i < giftval.Count; i++)
             {
@@ -59,7 +59,7 @@ public class InfoTip : MonoBehaviour {
                     break;
                 }
                 txgiftrec[i].gameObject.SetActive(true);
-                ItemSrc item = xx.GetSrcItemById(int.Parse(giftval[i].id));
+                ItemSrc item = itemConfig.GetSrcItemById(int.Parse(giftval[i].id));
                 txgiftrec[i].mainTexture = item.GetItemIco();
                 lbgiftrec[i].text = "X"+giftval[i].num;
             }
@@ -96,7 +96,7 @@ public class InfoTip : MonoBehaviour {
 
             spmenlv.spriteName = "lv" + (GameSDK.GetVipLevelByCoin6(val.MemLv) + 1).ToString();
 
-            SrcItemConfig xx = GameConfig.SrcItemList;
+            SrcItemConfig itemConfig = GameConfig.SrcItemList;
             foreach (UITexture tt in txgiftrec) tt.gameObject.SetActive(false);
             for (int i = 0; i < giftval.Count; i++)
             {
@@ -105,7 +105,7 @@ public class InfoTip : MonoBehaviour {
                     break;
                 }
                 txgiftrec[i].gameObject.SetActive(true);
-                ItemSrc item = xx.GetSrcItemById(int.Parse(giftval[i].id));
+                ItemSrc item = itemConfig.GetSrcItemById(int.Parse(giftval[i].id));
                 txgiftrec[i].mainTexture = item.GetItemIco();
                 lbgiftrec[i].text = "X" + giftval[i].num;
             }

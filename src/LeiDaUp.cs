@@ -209,25 +209,25 @@ public class LeiDaUp : MonoBehaviour {
     float GetDistanceByzoom(int val)
     {
         val = val + 1;
-        float atempl = 0.6256f;
+        float distance = 0.6256f;
         if (val == 2)
         {
-            atempl = 1.564f;
+            distance = 1.564f;
         }
         else if (val == 3)
         {
-            atempl = 3.128f;
+            distance = 3.128f;
         }
         else if (val == 4)
         {
-            atempl = 6.256f;
+            distance = 6.256f;
         }
 
         else if (val == 5)
         {
-            atempl = 15.64f;
+            distance = 15.64f;
         }
 
-        return atempl;
+        return distance;
     }
 }
