@@ -48,10 +48,9 @@ public class InfoTip : MonoBehaviour {
                 this.spvipnum.gameObject.SetActive(false);
             }
 
-            int cc = GameSDK.GetVipLevelByCoin6(val.MemLv);
-            spmenlv.spriteName = "lv"+(cc+1).ToString();
+            spmenlv.spriteName = "lv"+(GameSDK.GetVipLevelByCoin6(val.MemLv)+1).ToString();
 
-            SrcItemConfig xx = GameConfig.SrcItemList;
+            SrcItemConfig itemConfig = GameConfig.SrcItemList;
             foreach (UITexture tt in txgiftrec) tt.gameObject.SetActive(false);
             for (int i = 0; i < giftval.Count; i++)
             {
@@ -60,7 +59,7 @@ public class InfoTip : MonoBehaviour {
                     break;
                 }
                 txgiftrec[i].gameObject.SetActive(true);
-                ItemSrc item = xx.GetSrcItemById(int.Parse(giftval[i].id));
+                ItemSrc item = itemConfig.GetSrcItemById(int.Parse(giftval[i].id));
                 txgiftrec[i].mainTexture = item.GetItemIco();
                 lbgiftrec[i].text = "X"+giftval[i].num;
             }
@@ -95,10 +94,9 @@ public class InfoTip : MonoBehaviour {
                 this.spvipnum.gameObject.SetActive(false);
             }
 
-            int cc = GameSDK.GetVipLevelByCoin6(val.MemLv);
-            spmenlv.spriteName = "lv" + (cc + 1).ToString();
+            spmenlv.spriteName = "lv" + (GameSDK.GetVipLevelByCoin6(val.MemLv) + 1).ToString();
 
-            SrcItemConfig xx = GameConfig.SrcItemList;
+            SrcItemConfig itemConfig = GameConfig.SrcItemList;
             foreach (UITexture tt in txgiftrec) tt.gameObject.SetActive(false);
             for (int i = 0; i < giftval.Count; i++)
             {
@@ -107,7 +105,7 @@ public class InfoTip : MonoBehaviour {
                     break;
                 }
                 txgiftrec[i].gameObject.SetActive(true);
-                ItemSrc item = xx.GetSrcItemById(int.Parse(giftval[i].id));
+                ItemSrc item = itemConfig.GetSrcItemById(int.Parse(giftval[i].id));
                 txgiftrec[i].mainTexture = item.GetItemIco();
                 lbgiftrec[i].text = "X" + giftval[i].num;
             }

@@ -165,8 +165,7 @@ public class LeiDaUp : MonoBehaviour {
 
     public void sm_click_btn1()
     {       
-        int temp = GameSDK.GetVipLevelByCoin6(Desk.Players[0].m_Coin6);
-        if (temp < LeiDaStore.MyLeidaInfo.uplevel.vip)
+        if (GameSDK.GetVipLevelByCoin6(Desk.Players[0].m_Coin6) < LeiDaStore.MyLeidaInfo.uplevel.vip)
         {
             UIManage.Self.ShowAllSuccesTips(ConstString.Constring.strHuiYuan + ConstString.Constring.strMenRank + ConstString.Constring.strWeiDaDao,5);
             return;
@@ -210,25 +209,25 @@ public class LeiDaUp : MonoBehaviour {
     float GetDistanceByzoom(int val)
     {
         val = val + 1;
-        float atempl = 0.6256f;
+        float distance = 0.6256f;
         if (val == 2)
         {
-            atempl = 1.564f;
+            distance = 1.564f;
         }
         else if (val == 3)
         {
-            atempl = 3.128f;
+            distance = 3.128f;
         }
         else if (val == 4)
         {
-            atempl = 6.256f;
+            distance = 6.256f;
         }
 
         else if (val == 5)
         {
-            atempl = 15.64f;
+            distance = 15.64f;
         }
 
-        return atempl;
+        return distance;
     }
 }
