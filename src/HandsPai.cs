@@ -95,8 +95,8 @@ public class HandsPai : PaiArr
             {
                 // One instance per slot, parented under the seat's anchor keyPoint[index] and
                 // placed at the slot's home position, hidden until dealt.
-                GameObject objReWard = Instantiate(prefPai) as GameObject;
-                Majiang newObj = objReWard.GetComponent<Majiang>();
+                GameObject paiObj = Instantiate(prefPai) as GameObject;
+                Majiang newObj = paiObj.GetComponent<Majiang>();
                 newObj.SetParent(keyPoint[index]);
                 newObj.LocalPos = allPaiPos[i];
                 newObj.Visible = false;
