@@ -1047,22 +1047,22 @@ public class HandsPai : PaiArr
         int count = 0;
         // Groups by tens: 25 checks values 20 to 29, and 40 is folded into group 3 alongside 30 to
         // 39. The method returns true once three visible tiles of the group are found.
-        int hunshanmangval = val / 10;
+        int huaseval = val / 10;
         if (val == 40)
         {
-            hunshanmangval = 3;
+            huaseval = 3;
         }
         foreach (var item in AllPai[0])
         {
             if (!item.Visible)
                 continue;
-            if (item.PaiVal == 40 && hunshanmangval == 3)
+            if (item.PaiVal == 40 && huaseval == 3)
             {
                 count++;
                 if (count >= 3)
                     return true;
             }
-            else if (item.PaiVal / 10 == hunshanmangval)
+            else if (item.PaiVal / 10 == huaseval)
             {
                 count++;
                 if (count >= 3)
