@@ -258,35 +258,35 @@ public class DachuPai : PaiArr
 
     public void MoveHuanPai(int t)
     {
-        Vector3 twoTransform = new Vector3(huanpaipoint[2].gameObject.transform.localPosition.x, huanpaipoint[(2 + t) % 4].gameObject.transform.localPosition.y, huanpaipoint[(2 + t) % 4].gameObject.transform.localPosition.z);
-        Vector3 selfTransform = new Vector3(huanpaipoint[(3 + t) % 4].gameObject.transform.localPosition.x, huanpaipoint[3].gameObject.transform.localPosition.y, huanpaipoint[3].gameObject.transform.localPosition.z);
+        Vector3 twoPos = new Vector3(huanpaipoint[2].gameObject.transform.localPosition.x, huanpaipoint[(2 + t) % 4].gameObject.transform.localPosition.y, huanpaipoint[(2 + t) % 4].gameObject.transform.localPosition.z);
+        Vector3 selfPos = new Vector3(huanpaipoint[(3 + t) % 4].gameObject.transform.localPosition.x, huanpaipoint[3].gameObject.transform.localPosition.y, huanpaipoint[3].gameObject.transform.localPosition.z);
         for (int i = 0; i < 4; i++)
         {
             if (i < 2)
             {
-                Vector3 transform = new Vector3();
+                Vector3 toPos = new Vector3();
                 if (i == 0)
                 {
-                    transform.x = huanpaipoint[i].gameObject.transform.localPosition.x;
-                    transform.y = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.y;
-                    transform.z = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.z;
+                    toPos.x = huanpaipoint[i].gameObject.transform.localPosition.x;
+                    toPos.y = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.y;
+                    toPos.z = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.z;
                 }
                 else
                 {
-                    transform.x = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.x;
-                    transform.y = huanpaipoint[i].gameObject.transform.localPosition.y;
-                    transform.z = huanpaipoint[i].gameObject.transform.localPosition.z;
+                    toPos.x = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.x;
+                    toPos.y = huanpaipoint[i].gameObject.transform.localPosition.y;
+                    toPos.z = huanpaipoint[i].gameObject.transform.localPosition.z;
                 }
-                StartCoroutine(playMoveHuanPai(huanpaipoint[i], transform, 0.4f, i));
+                StartCoroutine(playMoveHuanPai(huanpaipoint[i], toPos, 0.4f, i));
                 continue;
             }
             if (i == 2)
             {
-                StartCoroutine(playMoveHuanPai(huanpaipoint[i], twoTransform, 0.4f, i));
+                StartCoroutine(playMoveHuanPai(huanpaipoint[i], twoPos, 0.4f, i));
             }
             else if (i == 3)
             {
-                StartCoroutine(playMoveHuanPai(huanpaipoint[i], selfTransform, 0.4f, i));
+                StartCoroutine(playMoveHuanPai(huanpaipoint[i], selfPos, 0.4f, i));
             }
 
         }
