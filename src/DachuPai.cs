@@ -43,11 +43,11 @@ public class DachuPai : PaiArr
 
         for (int p = 0; p < 4; p++)
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < cnLineNum; i++)
             {
-                for (int j = 0; j < 6; j++)
+                for (int j = 0; j < cnRowNum; j++)
                 {
-                    int index = i * 6 + j;
+                    int index = i * cnRowNum + j;
                     GameObject paiObj = Instantiate(prefPai) as GameObject;
                     Majiang pai = paiObj.GetComponent<Majiang>();
                     pai.SetParent(this.keyPoint[p]);
@@ -84,11 +84,11 @@ public class DachuPai : PaiArr
 
     private void InitAllPos()
     {
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < cnLineNum; i++)
         {
-            for (int j = 0; j < 6; j++)
+            for (int j = 0; j < cnRowNum; j++)
             {
-                int index = i * 6 + j;
+                int index = i * cnRowNum + j;
                 this.allPaiPos[index] = xoffset * (float)j + zoffset * (float)i;
                 this.allPaiPos[index] += zoffset * Random.Range(-1f, 1f) * 0.01f;
             }
