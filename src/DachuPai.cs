@@ -347,7 +347,7 @@ public class DachuPai : PaiArr
 	{
         for (int p = 0; p < 4; p++)
         {
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < Huancount; i++)
             {
                 AllHuanpai[p][i].MoveTo(AllHuanpai[p][i].LocalPos, 0.5f);
                 AllHuanpai[p][i].transform.localScale = new Vector3(1f, 1f, 1f);
@@ -388,7 +388,7 @@ public class DachuPai : PaiArr
         AllHuanpai[0][0].PaiVal = val;
         AllHuanpai[0][1].PaiVal = val1;
         AllHuanpai[0][2].PaiVal = val2;
-        for (int j = 0; j < 3; j++)
+        for (int j = 0; j < Huancount; j++)
         {
             AllHuanpai[0][j].Visible = false;
             AllHuanpai[0][j].Visible = true;
@@ -409,7 +409,7 @@ public class DachuPai : PaiArr
     //隐藏和显示
     public void Huanpai(byte playerIndex, bool huan)
     {
-        for (int j = 0; j < 3; j++)
+        for (int j = 0; j < Huancount; j++)
         {
             if (huan)
             {
