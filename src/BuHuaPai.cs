@@ -19,7 +19,7 @@ public class BuhuaPai : PaiArr
 
     //声明
     private List<Majiang>[] AllPai = new List<Majiang>[4];   //4个玩家
-    private Vector3[] allPaiPos = new Vector3[6 * 4];
+    private Vector3[] allPaiPos = new Vector3[cnLineNum * cnRowNum];
 
     /// <summary>
     /// Next free slot per seat, and so the number of flowers shown; it only grows until Init or
@@ -43,7 +43,7 @@ public class BuhuaPai : PaiArr
             for (int line = 0; line < cnLineNum; line++)
                 for (int row = 0; row < cnRowNum; row++)
                 {
-                    int index = line * 4 + row;
+                    int index = line * cnRowNum + row;
                     GameObject newpai = Instantiate(prefPai) as GameObject;
                     newpai.transform.parent = keyPoint[playerIndex];
                     newpai.transform.localRotation = Quaternion.identity;
@@ -64,7 +64,7 @@ public class BuhuaPai : PaiArr
             {
                 if (line < 3)
                 {
-                    int index = line * 4 + row;
+                    int index = line * cnRowNum + row;
                     allPaiPos[index] = xoffset * -1 * (cnRowNum - row - 1) - (zoffset * line);
 
                     // Random shift of up to 3% of zoffset so the tiles are not perfectly aligned;
@@ -73,7 +73,7 @@ public class BuhuaPai : PaiArr
                 }
                 else
                 {
-                    int index = line * 4 + row;
+                    int index = line * cnRowNum + row;
                     allPaiPos[index] = xoffset * -1 * (cnRowNum - row - 1) - (zoffset * (line - 3)) - yoffset;
 
                     allPaiPos[index] += zoffset * Random.Range(-1f, 1f) * 0.03f;
