@@ -43,11 +43,11 @@ public class DachuPai : PaiArr
 
         for (int p = 0; p < 4; p++)
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < cnLineNum; i++)
             {
-                for (int j = 0; j < 6; j++)
+                for (int j = 0; j < cnRowNum; j++)
                 {
-                    int index = i * 6 + j;
+                    int index = i * cnRowNum + j;
                     GameObject paiObj = Instantiate(prefPai) as GameObject;
                     Majiang pai = paiObj.GetComponent<Majiang>();
                     pai.SetParent(this.keyPoint[p]);
@@ -84,11 +84,11 @@ public class DachuPai : PaiArr
 
     private void InitAllPos()
     {
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < cnLineNum; i++)
         {
-            for (int j = 0; j < 6; j++)
+            for (int j = 0; j < cnRowNum; j++)
             {
-                int index = i * 6 + j;
+                int index = i * cnRowNum + j;
                 this.allPaiPos[index] = xoffset * (float)j + zoffset * (float)i;
                 this.allPaiPos[index] += zoffset * Random.Range(-1f, 1f) * 0.01f;
             }
@@ -258,35 +258,35 @@ public class DachuPai : PaiArr
 
     public void MoveHuanPai(int t)
     {
-        Vector3 twoTransform = new Vector3(huanpaipoint[2].gameObject.transform.localPosition.x, huanpaipoint[(2 + t) % 4].gameObject.transform.localPosition.y, huanpaipoint[(2 + t) % 4].gameObject.transform.localPosition.z);
-        Vector3 selfTransform = new Vector3(huanpaipoint[(3 + t) % 4].gameObject.transform.localPosition.x, huanpaipoint[3].gameObject.transform.localPosition.y, huanpaipoint[3].gameObject.transform.localPosition.z);
+        Vector3 twoPos = new Vector3(huanpaipoint[2].gameObject.transform.localPosition.x, huanpaipoint[(2 + t) % 4].gameObject.transform.localPosition.y, huanpaipoint[(2 + t) % 4].gameObject.transform.localPosition.z);
+        Vector3 selfPos = new Vector3(huanpaipoint[(3 + t) % 4].gameObject.transform.localPosition.x, huanpaipoint[3].gameObject.transform.localPosition.y, huanpaipoint[3].gameObject.transform.localPosition.z);
         for (int i = 0; i < 4; i++)
         {
             if (i < 2)
             {
-                Vector3 transform = new Vector3();
+                Vector3 toPos = new Vector3();
                 if (i == 0)
                 {
-                    transform.x = huanpaipoint[i].gameObject.transform.localPosition.x;
-                    transform.y = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.y;
-                    transform.z = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.z;
+                    toPos.x = huanpaipoint[i].gameObject.transform.localPosition.x;
+                    toPos.y = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.y;
+                    toPos.z = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.z;
                 }
                 else
                 {
-                    transform.x = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.x;
-                    transform.y = huanpaipoint[i].gameObject.transform.localPosition.y;
-                    transform.z = huanpaipoint[i].gameObject.transform.localPosition.z;
+                    toPos.x = huanpaipoint[(i + t) % 4].gameObject.transform.localPosition.x;
+                    toPos.y = huanpaipoint[i].gameObject.transform.localPosition.y;
+                    toPos.z = huanpaipoint[i].gameObject.transform.localPosition.z;
                 }
-                StartCoroutine(playMoveHuanPai(huanpaipoint[i], transform, 0.4f, i));
+                StartCoroutine(playMoveHuanPai(huanpaipoint[i], toPos, 0.4f, i));
                 continue;
             }
             if (i == 2)
             {
-                StartCoroutine(playMoveHuanPai(huanpaipoint[i], twoTransform, 0.4f, i));
+                StartCoroutine(playMoveHuanPai(huanpaipoint[i], twoPos, 0.4f, i));
             }
             else if (i == 3)
             {
-                StartCoroutine(playMoveHuanPai(huanpaipoint[i], selfTransform, 0.4f, i));
+                StartCoroutine(playMoveHuanPai(huanpaipoint[i], selfPos, 0.4f, i));
             }
 
         }
@@ -347,7 +347,7 @@ public class DachuPai : PaiArr
 	{
         for (int p = 0; p < 4; p++)
         {
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < Huancount; i++)
             {
                 AllHuanpai[p][i].MoveTo(AllHuanpai[p][i].LocalPos, 0.5f);
                 AllHuanpai[p][i].transform.localScale = new Vector3(1f, 1f, 1f);
@@ -388,7 +388,7 @@ public class DachuPai : PaiArr
         AllHuanpai[0][0].PaiVal = val;
         AllHuanpai[0][1].PaiVal = val1;
         AllHuanpai[0][2].PaiVal = val2;
-        for (int j = 0; j < 3; j++)
+        for (int j = 0; j < Huancount; j++)
         {
             AllHuanpai[0][j].Visible = false;
             AllHuanpai[0][j].Visible = true;
@@ -409,7 +409,7 @@ public class DachuPai : PaiArr
     //隐藏和显示
     public void Huanpai(byte playerIndex, bool huan)
     {
-        for (int j = 0; j < 3; j++)
+        for (int j = 0; j < Huancount; j++)
         {
             if (huan)
             {
