@@ -284,24 +284,21 @@ public class GameHuRet
             {
                 this.HuPaiTyp = 8;
                 this.huname.Add(GameString.cnString.Hu_LongQiDui);
-                string s = "8" + GameString.cnString.Sf_fan;
-                this.hufanshu.Add(s);
+                this.hufanshu.Add("8" + GameString.cnString.Sf_fan);
                 this.jiafanshu.Add(8);
             }
             else if (long_num == 2)
             {
                 this.HuPaiTyp = 9;
                 this.huname.Add(GameString.cnString.Hu_Shuanglong + GameString.cnString.Hu_QiDui);
-                string s = "16" + GameString.cnString.Sf_fan;
-                this.hufanshu.Add(s);
+                this.hufanshu.Add("16" + GameString.cnString.Sf_fan);
                 this.jiafanshu.Add(16);
             }
             else if (long_num == 3)
             {
                 this.HuPaiTyp = 10;
                 this.huname.Add(GameString.cnString.Hu_Sanlong + GameString.cnString.Hu_QiDui);
-                string s = "32" + GameString.cnString.Sf_fan;
-                this.hufanshu.Add(s);
+                this.hufanshu.Add("32" + GameString.cnString.Sf_fan);
                 this.jiafanshu.Add(32);
             }
             //七对
@@ -309,8 +306,7 @@ public class GameHuRet
             {
                 this.HuPaiTyp = 11;
                 this.huname.Add(GameString.cnString.Hu_QiDui);
-                string s = "4" + GameString.cnString.Sf_fan;
-                this.hufanshu.Add(s);
+                this.hufanshu.Add("4" + GameString.cnString.Sf_fan);
                 this.jiafanshu.Add(4);
             }
         }
@@ -320,16 +316,14 @@ public class GameHuRet
             {
                 this.HuPaiTyp = 12;
                 this.huname.Add(GameString.cnString.Hu_QingYiSe);
-                string s = "4" + GameString.cnString.Sf_fan;
-                this.hufanshu.Add(s);
+                this.hufanshu.Add("4" + GameString.cnString.Sf_fan);
                 this.jiafanshu.Add(4);
             }
             else
             {
                 this.HuPaiTyp = 13;
                 this.huname.Add(GameString.cnString.Hu_PiHu);
-                string s = "1" + GameString.cnString.Sf_fan;
-                this.hufanshu.Add(s);
+                this.hufanshu.Add("1" + GameString.cnString.Sf_fan);
                 this.jiafanshu.Add(1);
             }
         }
