@@ -294,15 +294,15 @@ public class GameMsg:MonoBehaviour {
 		long hutype1 = msg.ReadInt64();
 		long hutype2 = msg.ReadInt64();
 		long hutype3 = msg.ReadInt64();
-		byte hor = msg.ReadByte();
-		byte lian = msg.ReadByte();
+		byte mgang = msg.ReadByte();
+		byte agang = msg.ReadByte();
 		huresult.SetHutype(hutype1,hutype2,hutype3);
 		huresult.site = playerid;
 		huresult.hutype0 = hutype1;
 		huresult.hutype1 = hutype2;
 		huresult.hutype2 = hutype3;
-		huresult.mgang = hor;
-		huresult.agang = lian;
+		huresult.mgang = mgang;
+		huresult.agang = agang;
 		byte count = msg.ReadByte();
 
 		RETLosefen loselist = new RETLosefen();
