@@ -240,10 +240,10 @@ public class GameMsg:MonoBehaviour {
 	{
 		byte siteid = msg.ReadByte();
 		int opertype = msg.ReadInt32();
-		byte migan = msg.ReadByte();
-		int pai = msg.ReadInt32();
+		byte pai = msg.ReadByte();
+		int leftnum = msg.ReadInt32();
 		byte playerid = Desk.GetPlayerIndexBySiteId(siteid);
-		GameRun.Self.G_Qipai(playerid,(PaiOper)opertype,migan,pai);
+		GameRun.Self.G_Qipai(playerid,(PaiOper)opertype,pai,leftnum);
 
 	}
 	//提示显示出牌操作
