@@ -206,10 +206,10 @@ public class GameMsg:MonoBehaviour {
 	private void DealMsg_4_11(MessageDate msg)
 	{
 		byte siteid = msg.ReadByte();
-		byte changetype = msg.ReadByte();
 		byte newpai1 = msg.ReadByte();
 		byte newpai2 = msg.ReadByte();
-		GameRun.Self.G_Huanpai(siteid,changetype,newpai1,newpai2);
+		byte newpai3 = msg.ReadByte();
+		GameRun.Self.G_Huanpai(siteid,newpai1,newpai2,newpai3);
 
 	}
 	//财富
