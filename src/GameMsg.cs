@@ -499,8 +499,8 @@ public class GameMsg:MonoBehaviour {
 		List<byte> huplayer = new List<byte>();
 		List<byte> listreport = new List<byte>();
 		sbyte[] testarray = new sbyte[4];
-		int[] testArr = new int[4];//嘟噜数
-		int[] flowerCount = new int[4]; //退税数
+		int[] huazhudianshu = new int[4];//嘟噜数
+		int[] tingpaidianshu = new int[4]; //退税数
 		for(int i=0; i<4; i++)
 		{
 			if(paiinfo[i] == 2)
@@ -520,16 +520,16 @@ public class GameMsg:MonoBehaviour {
 			{
 				for(int j=0; j<huplayer.Count; j++) //  玩家i为花猪
 				{
-					testArr[i] -= fenshu[huplayer[j]]+daipiao+fenshu[i];//嘟噜数
+					huazhudianshu[i] -= fenshu[huplayer[j]]+daipiao+fenshu[i];//嘟噜数
 				}
-				testArr[i] *= 3; //嘟噜数
+				huazhudianshu[i] *= 3; //嘟噜数
 			}
 
 			if(paiinfo[i] == 4) //玩家i未听牌
 			{
 				for(int j=0; j<huplayer.Count; j++)
 				{
-					flowerCount[i] -= fenshu[huplayer[j]]+daipiao+fenshu[i];
+					tingpaidianshu[i] -= fenshu[huplayer[j]]+daipiao+fenshu[i];
 				}
 			}
 		}
@@ -542,11 +542,11 @@ public class GameMsg:MonoBehaviour {
 				{
 					if(paiinfo[listreport[j]] == 3) //查花猪
 					{
-						testArr[i] += (fenshu[listreport[j]] + fenshu[i] + daipiao)*3;
+						huazhudianshu[i] += (fenshu[listreport[j]] + fenshu[i] + daipiao)*3;
 					}
 					else //查未听
 					{
-						flowerCount[i] += fenshu[listreport[j]]+ fenshu[i] + daipiao;
+						tingpaidianshu[i] += fenshu[listreport[j]]+ fenshu[i] + daipiao;
 					}
 				}
 			}
@@ -554,8 +554,8 @@ public class GameMsg:MonoBehaviour {
 		for(byte i=0;i<4;i++)
 		{
 			byte playerid = Desk.GetPlayerIndexBySiteId(i);
-			result.Allhuazhudianshu[playerid] = testArr[i];
-			result.Alltingpaidianshu[playerid] = flowerCount[i];
+			result.Allhuazhudianshu[playerid] = huazhudianshu[i];
+			result.Alltingpaidianshu[playerid] = tingpaidianshu[i];
 		}
 
 		result.AllFanshu(result.Allfanshu);
