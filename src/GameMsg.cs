@@ -413,13 +413,13 @@ public class GameMsg:MonoBehaviour {
 			}
 			winsite[i] = msg.ReadByte();
 			byte type2 = msg.ReadByte();
-			byte job = msg.ReadByte();
+			byte paosite2 = msg.ReadByte();
 			
 			htype1[i] = msg.ReadInt64();
 			htype2[i] = msg.ReadInt64();
 			result.winsite.Add(winsite[i]);
 			result.type.Add(type2);
-			result.paosite.Add(job);
+			result.paosite.Add(paosite2);
 			result.hutype1.Add(htype1[i]);
 			result.hutype2.Add(htype2[i]);
 			for(int j=0;j<4;j++)

@@ -125,7 +125,7 @@ public class SettleTests
             peer.Send(2, 75, 3, 2, 0, 1002, 1002, 0, 0, "");               // seat 1 doubles
             peer.Send(4, 21, Bytes(0, H, 26, 2));
             peer.Send(4, 48, Join(10, 2, 1, 0, Bytes(0, 0, 0, 0, 0), 0x4L, 0x1L, 0L, Bytes(0, 0, 1, 2, 0, 0, 26)));
-            // rows: scores by site (a loss of 200 is the byte 56, of 3 is 253), winner, type, job, hu flags
+            // rows: scores by site (a loss of 200 is the byte 56, of 3 is 253), winner, type, pao site, hu flags
             peer.Send(4, 50, Join(Bytes(0, 0), 10, 2, 1, 0, Bytes(0, 0, 0, 2),
                 Bytes(0, 0, 253, 0, 0, 0, 0), 0x4L, 0x1L, Bytes(56, 0, 253, 253, 1, 0, 0), 0x1L, 0x40000000L,
                 Bytes(2, 2, 3, 4, 1, 2, 3, 0), -1500L, 1700L, -150L, -50L));
