@@ -491,14 +491,12 @@ public class GameMsg:MonoBehaviour {
 		}
 		for(byte i=0;i<4;i++)
 		{
-			byte playerid = Desk.GetPlayerIndexBySiteId(i);
 			fenshu[i] = msg.ReadByte();
 		}
 
 
 		List<byte> huplayer = new List<byte>();
 		List<byte> listreport = new List<byte>();
-		sbyte[] testarray = new sbyte[4];
 		int[] huazhudianshu = new int[4];//嘟噜数
 		int[] tingpaidianshu = new int[4]; //退税数
 		for(int i=0; i<4; i++)
@@ -561,7 +559,6 @@ public class GameMsg:MonoBehaviour {
 		result.AllFanshu(result.Allfanshu);
 		for(byte i=0;i<4;i++)
 		{
-			byte playerid = Desk.GetPlayerIndexBySiteId(i);
 			result.AddAniString(i,GameString.cnString.sf_huazhu,result.Allhuazhudianshu[i],1);
 			result.AddAniString(i,GameString.cnString.sf_chajiao,result.Alltingpaidianshu[i],1);
 			if(result.hutypedianshu[i].Count > 0)
