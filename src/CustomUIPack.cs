@@ -526,25 +526,25 @@ public class DayTaskWWW:MonoBehaviour
 		tempstr = string.Empty;
 	}
 	public void MatchOper(GameMatchInfo match) {
-		string arr0 = string.Empty;
+		string taskIds = string.Empty;
 		// Task (1,3) counts for any finished match, and (3,5) only when myRanking is 1. Matching
 		// open tasks are sent together as a comma-joined id list.
 		int taskid = FindTaskItem(1,3);
 		if(taskid > -1 && CurDayTask[taskid].state == "0"){
-			arr0 = CurDayTask[taskid].id;
+			taskIds = CurDayTask[taskid].id;
 		}
 		if(match.myRanking == 1) {
 			taskid = FindTaskItem(3,5);
 			if(taskid > -1 && CurDayTask[taskid].state == "0"){
-				if(arr0 != string.Empty)
-					arr0 = arr0 + "," + CurDayTask[taskid].id;
+				if(taskIds != string.Empty)
+					taskIds = taskIds + "," + CurDayTask[taskid].id;
 				else{
-					arr0 = CurDayTask[taskid].id;
+					taskIds = CurDayTask[taskid].id;
 				}
 			}
 		}
-		if(arr0 != string.Empty)
-			DayTaskOper(1,arr0);
+		if(taskIds != string.Empty)
+			DayTaskOper(1,taskIds);
 	}
 	/// <summary>
 	/// True from DayTaskOper until the request returns.
