@@ -1014,11 +1014,11 @@ public class DragRange:MonoBehaviour{
 	public void sm_ScaleVal(){
 		// Scroll value 0..1 maps to a square side of 80..480. At 480 the vertical range becomes 0,
 		// so the box is held at the centre height.
-		int scba = (int)Mathf.Lerp(80,480,scb.value);
-		size = new Vector2(scba,scba);
-		box.size = new Vector3(scba,scba,0);
-		uisp.width = scba;
-		uisp.height = scba;
+		int side = (int)Mathf.Lerp(80,480,scb.value);
+		size = new Vector2(side,side);
+		box.size = new Vector3(side,side,0);
+		uisp.width = side;
+		uisp.height = side;
 		Range = (RangeMod-size)/2;
 	}
 }
