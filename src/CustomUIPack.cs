@@ -442,8 +442,7 @@ public class DayTaskItem : MonoBehaviour
 		{
 			txPrizeIco.mainTexture = GameWWW.GetCoinTexture(ico[int.Parse(val.prize_type)]);
 		}else{
-			SrcItemConfig myset=GameConfig.SrcItemList;
-			ItemSrc srcPeijian = myset.GetSrcItemById(ico[int.Parse(val.prize_type)]);
+			ItemSrc srcPeijian = GameConfig.SrcItemList.GetSrcItemById(ico[int.Parse(val.prize_type)]);
 			txPrizeIco.mainTexture = srcPeijian.GetItemIco();
 		}
 		// State "0" shows progress/total with the progress in yellow. State "1" shows the complete
@@ -890,8 +889,7 @@ public class UIFrmDayTask : UIFrmBase {
 		{
 			txPrizeIco.mainTexture = GameWWW.GetCoinTexture(ico[int.Parse(val.prize_type)]);
 		}else{
-			SrcItemConfig myset=GameConfig.SrcItemList;
-			ItemSrc srcPeijian = myset.GetSrcItemById(ico[int.Parse(val.prize_type)]);
+			ItemSrc srcPeijian = GameConfig.SrcItemList.GetSrcItemById(ico[int.Parse(val.prize_type)]);
 			txPrizeIco.mainTexture = srcPeijian.GetItemIco();
 		}
 		
