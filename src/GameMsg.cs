@@ -613,7 +613,7 @@ public class GameMsg:MonoBehaviour {
 	private void DealMsg_4_60(MessageDate msg)
 	{
 		byte pailenth = msg.ReadByte();
-		int fleadice = msg.ReadInt32();
+		int fangjiandijin = msg.ReadInt32();
 		int caifubeilv = msg.ReadInt32();
 		int daipiao = msg.ReadInt32();
 		byte[] playerpainum = new byte[4];
@@ -683,7 +683,7 @@ public class GameMsg:MonoBehaviour {
 		gangpai,
 		daipiao,
 		 gangMuster,
-		hugou, cmdLength, fleadice, roomtype);
+		hugou, cmdLength, fangjiandijin, roomtype);
 	}
 
 	private void DealMsg_4_100(MessageDate msg)
