@@ -442,8 +442,7 @@ public class DayTaskItem : MonoBehaviour
 		{
 			txPrizeIco.mainTexture = GameWWW.GetCoinTexture(ico[int.Parse(val.prize_type)]);
 		}else{
-			SrcItemConfig myset=GameConfig.SrcItemList;
-			ItemSrc srcPeijian = myset.GetSrcItemById(ico[int.Parse(val.prize_type)]);
+			ItemSrc srcPeijian = GameConfig.SrcItemList.GetSrcItemById(ico[int.Parse(val.prize_type)]);
 			txPrizeIco.mainTexture = srcPeijian.GetItemIco();
 		}
 		// State "0" shows progress/total with the progress in yellow. State "1" shows the complete
@@ -526,25 +525,25 @@ public class DayTaskWWW:MonoBehaviour
 		tempstr = string.Empty;
 	}
 	public void MatchOper(GameMatchInfo match) {
-		string arr0 = string.Empty;
+		string taskIds = string.Empty;
 		// Task (1,3) counts for any finished match, and (3,5) only when myRanking is 1. Matching
 		// open tasks are sent together as a comma-joined id list.
 		int taskid = FindTaskItem(1,3);
 		if(taskid > -1 && CurDayTask[taskid].state == "0"){
-			arr0 = CurDayTask[taskid].id;
+			taskIds = CurDayTask[taskid].id;
 		}
 		if(match.myRanking == 1) {
 			taskid = FindTaskItem(3,5);
 			if(taskid > -1 && CurDayTask[taskid].state == "0"){
-				if(arr0 != string.Empty)
-					arr0 = arr0 + "," + CurDayTask[taskid].id;
+				if(taskIds != string.Empty)
+					taskIds = taskIds + "," + CurDayTask[taskid].id;
 				else{
-					arr0 = CurDayTask[taskid].id;
+					taskIds = CurDayTask[taskid].id;
 				}
 			}
 		}
-		if(arr0 != string.Empty)
-			DayTaskOper(1,arr0);
+		if(taskIds != string.Empty)
+			DayTaskOper(1,taskIds);
 	}
 	/// <summary>
 	/// True from DayTaskOper until the request returns.
@@ -890,8 +889,7 @@ public class UIFrmDayTask : UIFrmBase {
 		{
 			txPrizeIco.mainTexture = GameWWW.GetCoinTexture(ico[int.Parse(val.prize_type)]);
 		}else{
-			SrcItemConfig myset=GameConfig.SrcItemList;
-			ItemSrc srcPeijian = myset.GetSrcItemById(ico[int.Parse(val.prize_type)]);
+			ItemSrc srcPeijian = GameConfig.SrcItemList.GetSrcItemById(ico[int.Parse(val.prize_type)]);
 			txPrizeIco.mainTexture = srcPeijian.GetItemIco();
 		}
 		
@@ -1014,11 +1012,11 @@ public class DragRange:MonoBehaviour{
 	public void sm_ScaleVal(){
 		// Scroll value 0..1 maps to a square side of 80..480. At 480 the vertical range becomes 0,
 		// so the box is held at the centre height.
-		int scba = (int)Mathf.Lerp(80,480,scb.value);
-		size = new Vector2(scba,scba);
-		box.size = new Vector3(scba,scba,0);
-		uisp.width = scba;
-		uisp.height = scba;
+		int side = (int)Mathf.Lerp(80,480,scb.value);
+		size = new Vector2(side,side);
+		box.size = new Vector3(side,side,0);
+		uisp.width = side;
+		uisp.height = side;
 		Range = (RangeMod-size)/2;
 	}
 }

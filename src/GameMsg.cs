@@ -206,10 +206,10 @@ public class GameMsg:MonoBehaviour {
 	private void DealMsg_4_11(MessageDate msg)
 	{
 		byte siteid = msg.ReadByte();
-		byte changetype = msg.ReadByte();
 		byte newpai1 = msg.ReadByte();
 		byte newpai2 = msg.ReadByte();
-		GameRun.Self.G_Huanpai(siteid,changetype,newpai1,newpai2);
+		byte newpai3 = msg.ReadByte();
+		GameRun.Self.G_Huanpai(siteid,newpai1,newpai2,newpai3);
 
 	}
 	//财富
@@ -240,10 +240,10 @@ public class GameMsg:MonoBehaviour {
 	{
 		byte siteid = msg.ReadByte();
 		int opertype = msg.ReadInt32();
-		byte migan = msg.ReadByte();
-		int pai = msg.ReadInt32();
+		byte pai = msg.ReadByte();
+		int leftnum = msg.ReadInt32();
 		byte playerid = Desk.GetPlayerIndexBySiteId(siteid);
-		GameRun.Self.G_Qipai(playerid,(PaiOper)opertype,migan,pai);
+		GameRun.Self.G_Qipai(playerid,(PaiOper)opertype,pai,leftnum);
 
 	}
 	//提示显示出牌操作
@@ -294,15 +294,15 @@ public class GameMsg:MonoBehaviour {
 		long hutype1 = msg.ReadInt64();
 		long hutype2 = msg.ReadInt64();
 		long hutype3 = msg.ReadInt64();
-		byte hor = msg.ReadByte();
-		byte lian = msg.ReadByte();
+		byte mgang = msg.ReadByte();
+		byte agang = msg.ReadByte();
 		huresult.SetHutype(hutype1,hutype2,hutype3);
 		huresult.site = playerid;
 		huresult.hutype0 = hutype1;
 		huresult.hutype1 = hutype2;
 		huresult.hutype2 = hutype3;
-		huresult.mgang = hor;
-		huresult.agang = lian;
+		huresult.mgang = mgang;
+		huresult.agang = agang;
 		byte count = msg.ReadByte();
 
 		RETLosefen loselist = new RETLosefen();
@@ -413,13 +413,13 @@ public class GameMsg:MonoBehaviour {
 			}
 			winsite[i] = msg.ReadByte();
 			byte type2 = msg.ReadByte();
-			byte job = msg.ReadByte();
+			byte paosite2 = msg.ReadByte();
 			
 			htype1[i] = msg.ReadInt64();
 			htype2[i] = msg.ReadInt64();
 			result.winsite.Add(winsite[i]);
 			result.type.Add(type2);
-			result.paosite.Add(job);
+			result.paosite.Add(paosite2);
 			result.hutype1.Add(htype1[i]);
 			result.hutype2.Add(htype2[i]);
 			for(int j=0;j<4;j++)
@@ -491,16 +491,14 @@ public class GameMsg:MonoBehaviour {
 		}
 		for(byte i=0;i<4;i++)
 		{
-			byte playerid = Desk.GetPlayerIndexBySiteId(i);
 			fenshu[i] = msg.ReadByte();
 		}
 
 
 		List<byte> huplayer = new List<byte>();
 		List<byte> listreport = new List<byte>();
-		sbyte[] testarray = new sbyte[4];
-		int[] testArr = new int[4];//嘟噜数
-		int[] flowerCount = new int[4]; //退税数
+		int[] huazhudianshu = new int[4];//嘟噜数
+		int[] tingpaidianshu = new int[4]; //退税数
 		for(int i=0; i<4; i++)
 		{
 			if(paiinfo[i] == 2)
@@ -520,16 +518,16 @@ public class GameMsg:MonoBehaviour {
 			{
 				for(int j=0; j<huplayer.Count; j++) //  玩家i为花猪
 				{
-					testArr[i] -= fenshu[huplayer[j]]+daipiao+fenshu[i];//嘟噜数
+					huazhudianshu[i] -= fenshu[huplayer[j]]+daipiao+fenshu[i];//嘟噜数
 				}
-				testArr[i] *= 3; //嘟噜数
+				huazhudianshu[i] *= 3; //嘟噜数
 			}
 
 			if(paiinfo[i] == 4) //玩家i未听牌
 			{
 				for(int j=0; j<huplayer.Count; j++)
 				{
-					flowerCount[i] -= fenshu[huplayer[j]]+daipiao+fenshu[i];
+					tingpaidianshu[i] -= fenshu[huplayer[j]]+daipiao+fenshu[i];
 				}
 			}
 		}
@@ -542,11 +540,11 @@ public class GameMsg:MonoBehaviour {
 				{
 					if(paiinfo[listreport[j]] == 3) //查花猪
 					{
-						testArr[i] += (fenshu[listreport[j]] + fenshu[i] + daipiao)*3;
+						huazhudianshu[i] += (fenshu[listreport[j]] + fenshu[i] + daipiao)*3;
 					}
 					else //查未听
 					{
-						flowerCount[i] += fenshu[listreport[j]]+ fenshu[i] + daipiao;
+						tingpaidianshu[i] += fenshu[listreport[j]]+ fenshu[i] + daipiao;
 					}
 				}
 			}
@@ -554,14 +552,13 @@ public class GameMsg:MonoBehaviour {
 		for(byte i=0;i<4;i++)
 		{
 			byte playerid = Desk.GetPlayerIndexBySiteId(i);
-			result.Allhuazhudianshu[playerid] = testArr[i];
-			result.Alltingpaidianshu[playerid] = flowerCount[i];
+			result.Allhuazhudianshu[playerid] = huazhudianshu[i];
+			result.Alltingpaidianshu[playerid] = tingpaidianshu[i];
 		}
 
 		result.AllFanshu(result.Allfanshu);
 		for(byte i=0;i<4;i++)
 		{
-			byte playerid = Desk.GetPlayerIndexBySiteId(i);
 			result.AddAniString(i,GameString.cnString.sf_huazhu,result.Allhuazhudianshu[i],1);
 			result.AddAniString(i,GameString.cnString.sf_chajiao,result.Alltingpaidianshu[i],1);
 			if(result.hutypedianshu[i].Count > 0)
@@ -616,7 +613,7 @@ public class GameMsg:MonoBehaviour {
 	private void DealMsg_4_60(MessageDate msg)
 	{
 		byte pailenth = msg.ReadByte();
-		int fleadice = msg.ReadInt32();
+		int fangjiandijin = msg.ReadInt32();
 		int caifubeilv = msg.ReadInt32();
 		int daipiao = msg.ReadInt32();
 		byte[] playerpainum = new byte[4];
@@ -686,7 +683,7 @@ public class GameMsg:MonoBehaviour {
 		gangpai,
 		daipiao,
 		 gangMuster,
-		hugou, cmdLength, fleadice, roomtype);
+		hugou, cmdLength, fangjiandijin, roomtype);
 	}
 
 	private void DealMsg_4_100(MessageDate msg)
