@@ -62,7 +62,7 @@ public static partial class GameStart
         TableLabel("UI/Game/MainOper/Huan", "Ok", -70, 0, "换牌");
         TableLabel("UI/Game/MainOper/Huan", "ReChoose", 70, 0, "重选");
         Set(oper, "btnArr", btns);
-        Set(oper, "btnTxt", Find("UI/Game/MainOper/Leave/Label").GetComponent<UILabel>());
+        Set(oper, "btnTxtArr", Find("UI/Game/MainOper/Leave/Label").GetComponent<UILabel>());
         Set(oper, "lbhuanpai", TableLabel("UI/Game/MainOper", "HuanTip", 0, 0, ""));
 
         // 开局: 四个玩家, 财富排名, 加倍框

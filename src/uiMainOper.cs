@@ -11,7 +11,7 @@ public class uiMainOper : MonoBehaviour
 {
 		private bool haveClickJixu;
 		[SerializeField] private GameObject[] btnArr;
-		[SerializeField] private UILabel btnTxt;
+		[SerializeField] private UILabel btnTxtArr;
 		[SerializeField] private UILabel lbhuanpai;
 		public List<byte> Huanpaival = new List<byte> (); 
 		private GameObject objSelf;
@@ -89,12 +89,12 @@ public class uiMainOper : MonoBehaviour
 								if (Desk.DeskType == (byte)DeskType.Pay)
 								{
 										//朋友桌 退出桌子
-										btnTxt.text = GameString.cnString.btn_QuitDesk;
+										btnTxtArr.text = GameString.cnString.btn_QuitDesk;
 								}
 								else
 								{
 										//好友桌 加入新桌子
-										btnTxt.text = GameString.cnString.btn_ChangeDesk;
+										btnTxtArr.text = GameString.cnString.btn_ChangeDesk;
 								}
 								btnArr[0].SetActive(false);
 								btnArr[1].SetActive(true);
