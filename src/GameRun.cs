@@ -64,18 +64,18 @@ public class GameRun : MonoBehaviour
         string Url = string.Format(GameConfig.URL_GameAdPic, GameConfig.GameId, ad_iconurl);
         if (ad_iconurl != "false")
         {
-            Texture2D text;
+            Texture2D tex;
             try
             {
-                text = GameWWW.GetTexture(GameConfig.ImgDataPath + ad_iconurl, Url, 3, GetimgCallback);
+                tex = GameWWW.GetTexture(GameConfig.ImgDataPath + ad_iconurl, Url, 3, GetimgCallback);
             }
             catch (System.Exception)
             {
-                text = null;
+                tex = null;
             }
-            if (text != null)
+            if (tex != null)
             {
-                ad_Material.material.mainTexture = text;
+                ad_Material.material.mainTexture = tex;
                 ad_Material.gameObject.SetActive(true);
             }
         }
