@@ -217,11 +217,11 @@ public class GameRun : MonoBehaviour
                     if (playerHandsPai.CanChupai)
                     {
                         chaTingClick = false;
-                        GameMsg.Self.SendMsg_4_21(PaiOper.OPER_CHUPAI, (byte)val.PaiVal, 0);
+                        GameMsg.Self.SendMsg_4_21(PaiOper.OPER_CHUPAI, val.PaiVal, 0);
                         uiGameOper.Self.Hide();
                         PaiArr.ReColor();
                         PaiArr.UnLockColor();
-                        StartCoroutine(playDapaiAni(0, (byte)val.PaiVal));//打牌
+                        StartCoroutine(playDapaiAni(0, val.PaiVal));//打牌
                     }
                 }
                 break;
@@ -230,17 +230,17 @@ public class GameRun : MonoBehaviour
                 {
                     val.ISelected = true;
                     SoundHelper.Self.PlaySound("mouseIn");
-                    playerDachupai.FindPaiChangecol((byte)val.PaiVal);//其余玩家出牌高亮区
-                    playerCpgPai.FindPaiChangecol((byte)val.PaiVal);
+                    playerDachupai.FindPaiChangecol(val.PaiVal);//其余玩家出牌高亮区
+                    playerCpgPai.FindPaiChangecol(val.PaiVal);
                     if (chaTingClick)
                     {
                         foreach (PlayerOper P in mjHelper.CurrOper)
                         {
                             if (P.Oper == PaiOper.OPER_TING)//听牌操作
                             {
-                                if (P.tingPaiDic.ContainsKey((byte)val.PaiVal))//打出的这张牌是听牌数组里的牌
+                                if (P.tingPaiDic.ContainsKey(val.PaiVal))//打出的这张牌是听牌数组里的牌
                                 {
-                                    uiGameOper.Self.showTingArr(P.tingPaiDic[(byte)val.PaiVal]);//剩余的牌
+                                    uiGameOper.Self.showTingArr(P.tingPaiDic[val.PaiVal]);//剩余的牌
                                 }
                                 break;
                             }
