@@ -1158,7 +1158,7 @@ public class GameRun : MonoBehaviour
     {
         playerDachupai.ClearDachu();
         yield return 1;
-        if (oper == 0)
+        if (oper == PaiOper.OPER_NULL)
         {
             playerDeskPai.Fapai(1, true);
             playerHandsPai.Qipai(palyeridx, oper, pai);
