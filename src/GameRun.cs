@@ -1316,16 +1316,16 @@ public class GameRun : MonoBehaviour
     {
         int[,] handPai = new int[3, 15];
         int[] cpgPai = new int[3];
-        int[] numzeroErrRet = new int[3];
+        int[] huaseCount = new int[3];
         handPai = playerHandsPai.CheckHuase(playerIndex);//如果手牌没牌了则返回0
         cpgPai = playerCpgPai.CheckHuase(playerIndex);
         for (int i = 0; i < 3; i++)
         {
-            numzeroErrRet[i] = handPai[i, 0] + cpgPai[i];
+            huaseCount[i] = handPai[i, 0] + cpgPai[i];
         }
         for (int i = 0; i < 3; i++)
         {
-            if (numzeroErrRet[i] < 1)
+            if (huaseCount[i] < 1)
             {
                 return false;
             }
