@@ -89,8 +89,7 @@ public class uiSfItem : MonoBehaviour
 		{
 				lbJiabei.gameObject.SetActive (true);
 				lbJiabei.text = val.ToString () + ConstString.Constring.strLoginTip10 + ConstString.Constring.strKaiShi;
-				Transform trans = lbJiabei.transform;
-				trans.localPosition = new Vector3 (45, 120 - (line * 70), 0);
+				lbJiabei.transform.localPosition = new Vector3 (45, 120 - (line * 70), 0);
 		}
 
 		public void ShowDafei ()
