@@ -64,18 +64,18 @@ public class GameRun : MonoBehaviour
         string Url = string.Format(GameConfig.URL_GameAdPic, GameConfig.GameId, ad_iconurl);
         if (ad_iconurl != "false")
         {
-            Texture2D text;
+            Texture2D tex;
             try
             {
-                text = GameWWW.GetTexture(GameConfig.ImgDataPath + ad_iconurl, Url, 3, GetimgCallback);
+                tex = GameWWW.GetTexture(GameConfig.ImgDataPath + ad_iconurl, Url, 3, GetimgCallback);
             }
             catch (System.Exception)
             {
-                text = null;
+                tex = null;
             }
-            if (text != null)
+            if (tex != null)
             {
-                ad_Material.material.mainTexture = text;
+                ad_Material.material.mainTexture = tex;
                 ad_Material.gameObject.SetActive(true);
             }
         }
@@ -217,11 +217,11 @@ public class GameRun : MonoBehaviour
                     if (playerHandsPai.CanChupai)
                     {
                         chaTingClick = false;
-                        GameMsg.Self.SendMsg_4_21(PaiOper.OPER_CHUPAI, (byte)val.PaiVal, 0);
+                        GameMsg.Self.SendMsg_4_21(PaiOper.OPER_CHUPAI, val.PaiVal, 0);
                         uiGameOper.Self.Hide();
                         PaiArr.ReColor();
                         PaiArr.UnLockColor();
-                        StartCoroutine(playDapaiAni(0, (byte)val.PaiVal));//打牌
+                        StartCoroutine(playDapaiAni(0, val.PaiVal));//打牌
                     }
                 }
                 break;
@@ -230,17 +230,17 @@ public class GameRun : MonoBehaviour
                 {
                     val.ISelected = true;
                     SoundHelper.Self.PlaySound("mouseIn");
-                    playerDachupai.FindPaiChangecol((byte)val.PaiVal);//其余玩家出牌高亮区
-                    playerCpgPai.FindPaiChangecol((byte)val.PaiVal);
+                    playerDachupai.FindPaiChangecol(val.PaiVal);//其余玩家出牌高亮区
+                    playerCpgPai.FindPaiChangecol(val.PaiVal);
                     if (chaTingClick)
                     {
                         foreach (PlayerOper P in mjHelper.CurrOper)
                         {
                             if (P.Oper == PaiOper.OPER_TING)//听牌操作
                             {
-                                if (P.tingPaiDic.ContainsKey((byte)val.PaiVal))//打出的这张牌是听牌数组里的牌
+                                if (P.tingPaiDic.ContainsKey(val.PaiVal))//打出的这张牌是听牌数组里的牌
                                 {
-                                    uiGameOper.Self.showTingArr(P.tingPaiDic[(byte)val.PaiVal]);//剩余的牌
+                                    uiGameOper.Self.showTingArr(P.tingPaiDic[val.PaiVal]);//剩余的牌
                                 }
                                 break;
                             }
@@ -1158,7 +1158,7 @@ public class GameRun : MonoBehaviour
     {
         playerDachupai.ClearDachu();
         yield return 1;
-        if (oper == 0)
+        if (oper == PaiOper.OPER_NULL)
         {
             playerDeskPai.Fapai(1, true);
             playerHandsPai.Qipai(palyeridx, oper, pai);
@@ -1316,16 +1316,16 @@ public class GameRun : MonoBehaviour
     {
         int[,] handPai = new int[3, 15];
         int[] cpgPai = new int[3];
-        int[] numzeroErrRet = new int[3];
+        int[] huaseCount = new int[3];
         handPai = playerHandsPai.CheckHuase(playerIndex);//如果手牌没牌了则返回0
         cpgPai = playerCpgPai.CheckHuase(playerIndex);
         for (int i = 0; i < 3; i++)
         {
-            numzeroErrRet[i] = handPai[i, 0] + cpgPai[i];
+            huaseCount[i] = handPai[i, 0] + cpgPai[i];
         }
         for (int i = 0; i < 3; i++)
         {
-            if (numzeroErrRet[i] < 1)
+            if (huaseCount[i] < 1)
             {
                 return false;
             }
